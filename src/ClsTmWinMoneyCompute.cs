@@ -13,8 +13,6 @@ using System.Security.Cryptography;
 using Winista.Text.HtmlParser;
 using Winista.Text.HtmlParser.Util;
 using Winista.Text.HtmlParser.Filters;
-using Winista.Text.HtmlParser.Lex;
-using Winista.Text.HtmlParser.Visitors;
 
 using JRO;
 
