@@ -323,7 +323,8 @@ namespace System.Data.OleDb
 
     /// <summary>
     /// Jet SQL as the project writes it, for SQLite: @name and ? placeholders are positional; + beside
-    /// a quoted string joins strings; right, str, val and DateAdd are Jet's functions.
+    /// a quoted string joins strings; -- is two minus signs; right, str, val and DateAdd are Jet's
+    /// functions.
     /// </summary>
     internal static class JetToSqlite
     {
@@ -398,6 +399,11 @@ namespace System.Data.OleDb
                 }
                 bool vJoins = c == '+' && vLastToken == '\'';
                 vOut.Append(vJoins ? "||" : c.ToString());
+                if (c == '-' && i < vSql.Length && vSql[i] == '-')
+                {
+                    // Jet has no -- comments: "1--2" subtracts a negative number.
+                    vOut.Append(' ');
+                }
                 vLastToken = vJoins ? '|' : c;
             }
             return vOut.ToString();
