@@ -3,7 +3,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
 using System.Xml.Linq;
 using Mono.Data.Sqlite;
 
@@ -35,6 +39,21 @@ public static class TestSupport
             new SqliteCommand(File.ReadAllText(Path.Combine(Root, "src/App_Data/schema.sql")) + vSql, vConnection).ExecuteNonQuery();
         }
         return "Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:Database Password=PASS;Data Source=" + vFile;
+    }
+
+    /// <summary>ClsDataManage, loaded, on a new data file (schema, seed, then the given SQL).</summary>
+    public static ClsDataManage NewDataManage(string vName, string vSql = "")
+    {
+        ClsDataManage vDataManage = new ClsDataManage("+8");
+        vDataManage.SqlConn = NewDatabase(vName, vSql);
+        vDataManage.load();
+        return vDataManage;
+    }
+
+    /// <summary>A date in the site's time zone (+8), minutes from now, as the schema stores it.</summary>
+    public static string Now(int vMinutes)
+    {
+        return ClsGetNow.GetNowTimeZone("+8").AddMinutes(vMinutes).ToString("yyyy-MM-dd HH:mm:ss");
     }
 
     public static Process Run(string vFile, string vArguments)
@@ -159,5 +178,26 @@ public sealed class ResultPages : IDisposable
     {
         mProcess.Kill();
         mProcess.WaitForExit();
+    }
+}
+
+/// <summary>
+/// A page as ASP.NET hands it to the code: the named controls, and the context of a request with a
+/// session (id "s1"); what the code writes to Response lands in Output.
+/// </summary>
+public class TestPage : Page
+{
+    public readonly StringWriter Output = new StringWriter();
+
+    public TestPage(params Control[] vControls)
+    {
+        foreach (Control vControl in vControls)
+        {
+            Controls.Add(vControl);
+        }
+        HttpContext vContext = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(Output));
+        SessionStateUtility.AddHttpSessionStateToContext(vContext, new HttpSessionStateContainer("s1", new SessionStateItemCollection(),
+            new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+        typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { vContext });
     }
 }
