@@ -256,6 +256,120 @@ SELECT u.*, c.TmClassName,
 FROM P3UserClass u JOIN SystemUsers s ON s.CoNo = u.CoNo AND s.UserId = u.UserId
 JOIN P3Class c ON c.CoNo = u.CoNo AND c.AdminId = s.AdminId AND c.TmClassId = u.TmClassId;
 
+-- The draws, from the stored numbers. In the values below 'he' stands only for a tie: the
+-- settlement makes every bet a tie whose TmAwardJsgs column holds it. Big/small: 'da'/'xiao',
+-- odd/even: 'dan'/'shuang', colours: 'red', 'blue', 'green', zodiacs: English names.
+
+-- Mark Six numbers '01'..'49' (two digits, as stored in TmNoWin and bet on): Da 'da' from 25,
+-- Xa odd/even, HeDa and HeXa the same of the digit sum (big from 7), Ball the colour, Property
+-- the zodiac ('horse' for 01, then backwards a year each: 02 'snake' .. 12 'goat', 13 'horse').
+-- 49 is 'he' for Da, Xa, HeDa and HeXa.
+CREATE TABLE TmNumber (Number TEXT PRIMARY KEY, Da TEXT, Xa TEXT, HeDa TEXT, HeXa TEXT, Ball TEXT, Property TEXT);
+WITH RECURSIVE n(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM n WHERE x < 49)
+INSERT INTO TmNumber SELECT printf('%02d', x),
+    CASE WHEN x = 49 THEN 'he' WHEN x >= 25 THEN 'da' ELSE 'xiao' END,
+    CASE WHEN x = 49 THEN 'he' WHEN x % 2 = 1 THEN 'dan' ELSE 'shuang' END,
+    CASE WHEN x = 49 THEN 'he' WHEN x / 10 + x % 10 >= 7 THEN 'da' ELSE 'xiao' END,
+    CASE WHEN x = 49 THEN 'he' WHEN (x / 10 + x % 10) % 2 = 1 THEN 'dan' ELSE 'shuang' END,
+    CASE WHEN x IN (1, 2, 7, 8, 12, 13, 18, 19, 23, 24, 29, 30, 34, 35, 40, 45, 46) THEN 'red'
+         WHEN x IN (3, 4, 9, 10, 14, 15, 20, 25, 26, 31, 36, 37, 41, 42, 47, 48) THEN 'blue' ELSE 'green' END,
+    CASE (x - 1) % 12 WHEN 0 THEN 'horse' WHEN 1 THEN 'snake' WHEN 2 THEN 'dragon' WHEN 3 THEN 'rabbit'
+         WHEN 4 THEN 'tiger' WHEN 5 THEN 'ox' WHEN 6 THEN 'rat' WHEN 7 THEN 'pig' WHEN 8 THEN 'dog'
+         WHEN 9 THEN 'rooster' WHEN 10 THEN 'monkey' ELSE 'goat' END
+FROM n;
+
+-- A company's Tm draw: TmZm* of the special number TmZm (Da, Xa, Heda, Ball, Property), TmZmA*
+-- .. TmZmF* of the regular numbers a..f (Da, Xa, He = digit sum odd/even, Ball, Property);
+-- TmZmSum the sum of all seven (Sumda 'da' from 175, Sumxa odd/even), the sum of the six
+-- regular ones big from 150 (TmzmzsumDA) and odd/even (TmzmzsumXA); TmZmQS the colour most
+-- drawn, the special number counting 1.5, 'he' when two colours share the most.
+CREATE VIEW v_tmdraw AS
+SELECT d.*, d.zsum + CAST(d.TmZm AS INTEGER) AS TmZmSum,
+    CASE WHEN d.zsum + CAST(d.TmZm AS INTEGER) >= 175 THEN 'da' ELSE 'xiao' END AS TmZmSumda,
+    CASE WHEN (d.zsum + CAST(d.TmZm AS INTEGER)) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS TmZmSumxa,
+    CASE WHEN d.zsum >= 150 THEN 'da' ELSE 'xiao' END AS TmzmzsumDA,
+    CASE WHEN d.zsum % 2 = 1 THEN 'dan' ELSE 'shuang' END AS TmzmzsumXA,
+    CASE WHEN qsred > qsblue AND qsred > qsgreen THEN 'red' WHEN qsblue > qsred AND qsblue > qsgreen THEN 'blue'
+         WHEN qsgreen > qsred AND qsgreen > qsblue THEN 'green' ELSE 'he' END AS TmZmQS
+FROM (
+    SELECT w.CoNo AS DrawCoNo, w.TmWinNo, w.WinState, w.TmZma, w.TmZmb, w.TmZmc, w.TmZmd, w.TmZme, w.TmZmf, w.TmZm,
+    CAST(w.TmZma AS INTEGER) + CAST(w.TmZmb AS INTEGER) + CAST(w.TmZmc AS INTEGER) + CAST(w.TmZmd AS INTEGER) + CAST(w.TmZme AS INTEGER) + CAST(w.TmZmf AS INTEGER) AS zsum,
+    z.Da AS TmZmDa, z.Xa AS TmZmXa, z.HeDa AS TmZmHeda, z.Ball AS TmZmBall, z.Property AS TmZmProperty,
+    a.Da AS TmZmADa, a.Xa AS TmZmAXa, a.HeXa AS TmZmAHe, a.Ball AS TmZmABall, a.Property AS TmZmAProperty,
+    b.Da AS TmZmBDa, b.Xa AS TmZmBXa, b.HeXa AS TmZmBHe, b.Ball AS TmZmBBall, b.Property AS TmZmBProperty,
+    c.Da AS TmZmCDa, c.Xa AS TmZmCXa, c.HeXa AS TmZmCHe, c.Ball AS TmZmCBall, c.Property AS TmZmCProperty,
+    d.Da AS TmZmDDa, d.Xa AS TmZmDXa, d.HeXa AS TmZmDHe, d.Ball AS TmZmDBall, d.Property AS TmZmDProperty,
+    e.Da AS TmZmEDa, e.Xa AS TmZmEXa, e.HeXa AS TmZmEHe, e.Ball AS TmZmEBall, e.Property AS TmZmEProperty,
+    f.Da AS TmZmFDa, f.Xa AS TmZmFXa, f.HeXa AS TmZmFHe, f.Ball AS TmZmFBall, f.Property AS TmZmFProperty,
+    (a.Ball = 'red') + (b.Ball = 'red') + (c.Ball = 'red') + (d.Ball = 'red') + (e.Ball = 'red') + (f.Ball = 'red') + 1.5 * (z.Ball = 'red') AS qsred,
+    (a.Ball = 'blue') + (b.Ball = 'blue') + (c.Ball = 'blue') + (d.Ball = 'blue') + (e.Ball = 'blue') + (f.Ball = 'blue') + 1.5 * (z.Ball = 'blue') AS qsblue,
+    (a.Ball = 'green') + (b.Ball = 'green') + (c.Ball = 'green') + (d.Ball = 'green') + (e.Ball = 'green') + (f.Ball = 'green') + 1.5 * (z.Ball = 'green') AS qsgreen
+    FROM TmNoWin w
+    LEFT JOIN TmNumber a ON a.Number = w.TmZma
+    LEFT JOIN TmNumber b ON b.Number = w.TmZmb
+    LEFT JOIN TmNumber c ON c.Number = w.TmZmc
+    LEFT JOIN TmNumber d ON d.Number = w.TmZmd
+    LEFT JOIN TmNumber e ON e.Number = w.TmZme
+    LEFT JOIN TmNumber f ON f.Number = w.TmZmf
+    LEFT JOIN TmNumber z ON z.Number = w.TmZm
+) d;
+
+-- A company's D3 or P3 draw, digits a b c: TmZmSum a+b+c; TmZm1z 'a;b;c'; TmZm2z and TmZm3z the
+-- digits in rising order, in pairs 'xy;xz;yz' and all three 'xyz'; TmZmbs 'ab', TmZmbg 'ac',
+-- TmZmsg 'bc', TmZmbsg 'abc'; tmaDa..tmcDa a digit big from 5, tmaXa..tmcXa odd/even;
+-- tmabDa, tmacDa, tmbcDa the sum of two digits big from 10, small to 8, 'he' at 9, tmabXa..
+-- its odd/even; TmKd the largest digit less the smallest.
+CREATE VIEW v_otdraw AS
+SELECT Game, DrawCoNo, TmWinNo, WinState, TmZma, TmZmb, TmZmc, a + b + c AS TmZmSum,
+    TmZma || ';' || TmZmb || ';' || TmZmc AS TmZm1z, lo || mi || ';' || lo || hi || ';' || mi || hi AS TmZm2z,
+    lo || mi || hi AS TmZm3z, TmZma || TmZmb AS TmZmbs, TmZma || TmZmc AS TmZmbg, TmZmb || TmZmc AS TmZmsg,
+    TmZma || TmZmb || TmZmc AS TmZmbsg,
+    CASE WHEN a >= 5 THEN 'da' ELSE 'xiao' END AS tmaDa, CASE WHEN b >= 5 THEN 'da' ELSE 'xiao' END AS tmbDa,
+    CASE WHEN c >= 5 THEN 'da' ELSE 'xiao' END AS tmcDa,
+    CASE WHEN a % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmaXa, CASE WHEN b % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmbXa,
+    CASE WHEN c % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmcXa,
+    CASE WHEN a + b = 9 THEN 'he' WHEN a + b > 9 THEN 'da' ELSE 'xiao' END AS tmabDa,
+    CASE WHEN a + c = 9 THEN 'he' WHEN a + c > 9 THEN 'da' ELSE 'xiao' END AS tmacDa,
+    CASE WHEN b + c = 9 THEN 'he' WHEN b + c > 9 THEN 'da' ELSE 'xiao' END AS tmbcDa,
+    CASE WHEN (a + b) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmabXa,
+    CASE WHEN (a + c) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmacXa,
+    CASE WHEN (b + c) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmbcXa, hi - lo AS TmKd
+FROM (SELECT *, min(a, b, c) AS lo, max(a, b, c) AS hi, a + b + c - min(a, b, c) - max(a, b, c) AS mi FROM (
+    SELECT 'D3' AS Game, CoNo AS DrawCoNo, TmWinNo, WinState, TmZma, TmZmb, TmZmc,
+        CAST(TmZma AS INTEGER) AS a, CAST(TmZmb AS INTEGER) AS b, CAST(TmZmc AS INTEGER) AS c FROM D3NoWin
+    UNION ALL
+    SELECT 'P3', CoNo, TmWinNo, WinState, TmZma, TmZmb, TmZmc,
+        CAST(TmZma AS INTEGER), CAST(TmZmb AS INTEGER), CAST(TmZmc AS INTEGER) FROM P3NoWin));
+
+-- v_*win_start: the current period's bets (not deleted), with their bet type and the draw.
+CREATE VIEW v_TmWin_Start AS
+SELECT w.SysId, w.tmDateNo, w.TmTypeId, w.tmje, w.TmTypePl, w.TmTypePla, t.TmTypeFs, t.TmTypeFsD,
+    t.TmTypeFsC, t.TmTypeFsB, t.TmTypeFsA, w.IpAddress, w.Validate, w.ManageId, w.ManageDate, w.ManageOver,
+    w.cono AS CoNo, t.TmClassId, t.TmAwardJsgs, t.TmAwardJsgsa, t.TmTypeCaption, t.TmTypeValue, w.tmno,
+    w.TmNoValue, w.tmnoMemo, w.UserId, w.userDate, w.PercentNumD, w.PercentNumC, w.PercentNumB,
+    w.PercentNumA, w.UserLevel, w.RateMoney, w.RandomNo, w.tmnouser, w.ChipSupplement, d.*
+FROM tmWin w JOIN TmType t ON t.TmTypeId = w.TmTypeId
+JOIN v_tmdraw d ON d.DrawCoNo = w.cono AND d.TmWinNo = w.tmDateNo
+WHERE w.ManageDelete = 0;
+CREATE VIEW v_d3win_start AS
+SELECT w.SysId, w.tmDateNo, w.TmTypeId, w.tmje, w.TmTypePl, w.TmTypePla, t.TmTypeFs, t.TmTypeFsD,
+    t.TmTypeFsC, t.TmTypeFsB, t.TmTypeFsA, w.IpAddress, w.Validate, w.ManageId, w.ManageDate, w.ManageOver,
+    w.cono AS CoNo, t.TmClassId, t.TmAwardJsgs, t.TmAwardJsgsa, t.TmTypeCaption, t.TmTypeValue, w.tmno,
+    w.TmNoValue, w.tmnoMemo, w.UserId, w.userDate, w.PercentNumD, w.PercentNumC, w.PercentNumB,
+    w.PercentNumA, w.UserLevel, w.RateMoney, w.RandomNo, w.tmnouser, w.ChipSupplement, d.*
+FROM D3Win w JOIN D3Type t ON t.TmTypeId = w.TmTypeId
+JOIN v_otdraw d ON d.Game = 'D3' AND d.DrawCoNo = w.cono AND d.TmWinNo = w.tmDateNo
+WHERE w.ManageDelete = 0;
+CREATE VIEW v_p3win_start AS
+SELECT w.SysId, w.tmDateNo, w.TmTypeId, w.tmje, w.TmTypePl, w.TmTypePla, t.TmTypeFs, t.TmTypeFsD,
+    t.TmTypeFsC, t.TmTypeFsB, t.TmTypeFsA, w.IpAddress, w.Validate, w.ManageId, w.ManageDate, w.ManageOver,
+    w.cono AS CoNo, t.TmClassId, t.TmAwardJsgs, t.TmAwardJsgsa, t.TmTypeCaption, t.TmTypeValue, w.tmno,
+    w.TmNoValue, w.tmnoMemo, w.UserId, w.userDate, w.PercentNumD, w.PercentNumC, w.PercentNumB,
+    w.PercentNumA, w.UserLevel, w.RateMoney, w.RandomNo, w.tmnouser, w.ChipSupplement, d.*
+FROM P3Win w JOIN P3Type t ON t.TmTypeId = w.TmTypeId
+JOIN v_otdraw d ON d.Game = 'P3' AND d.DrawCoNo = w.cono AND d.TmWinNo = w.tmDateNo
+WHERE w.ManageDelete = 0;
+
 -- Seed: one company with its three games on; its current periods have closed and wait for
 -- their draw.
 INSERT INTO CoSystem VALUES ('C01', 'Demo Lottery', 'Demo', '[CoName] Mark Six rules of [Co]',
