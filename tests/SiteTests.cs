@@ -1,18 +1,61 @@
+using System;
 using Xunit;
 
-/// <summary>The site under its host: start and the timer (JOBS.md 1).</summary>
-public class SiteTests
+/// <summary>The site under its host, with the result pages' stand-in serving the seed periods' draws.</summary>
+public sealed class SiteFixture : IDisposable
 {
+    public readonly ResultPages Pages = new ResultPages("--d3 2026001:407 --p3 2026002:955");
+    // A bet on each game of C01; its Tm numbers are stored, as the operator enters them, and the P3
+    // page shows another period. C02's D3 betting is still open; C03's D3 period is settled.
+    public readonly TestSite Site = new TestSite("start", 8191,
+        "INSERT INTO CoSystem (CoNo, D3AutoWin) VALUES ('C02', 1), ('C03', 1);" +
+        "INSERT INTO D3NoWin (CoNo, TmWinNo, tmwinend, WinState) VALUES ('C02', 2026001, '" + TestSupport.Now(10) + "', 0), ('C03', 2026001, '2026-01-01 20:00:00', 2);" +
+        "INSERT INTO D3Win (cono, UserId, tmDateNo, TmTypeId, TmNoValue, tmno, tmnoMemo, tmje, TmTypePl, tmnouser, UserLevel, RateMoney) VALUES ('C01', 'm01', 2026001, 4, '407', 'z', 'z', 100, 900, 0, 4, 1);" +
+        "INSERT INTO P3Win (cono, UserId, tmDateNo, TmTypeId, TmNoValue, tmno, tmnoMemo, tmje, TmTypePl, tmnouser, UserLevel, RateMoney) VALUES ('C01', 'm01', 2026001, 4, '407', 'z', 'z', 100, 900, 0, 4, 1);" +
+        "INSERT INTO tmWin (cono, UserId, tmDateNo, TmTypeId, TmNoValue, tmno, tmnoMemo, tmje, TmTypePl, tmnouser, UserLevel, RateMoney) VALUES ('C01', 'm01', 2026001, 1, '12', 'z', 'z', 100, 40, 0, 4, 1);" +
+        "UPDATE TmNoWin SET TmZma = '01', TmZmb = '02', TmZmc = '13', TmZmd = '25', TmZme = '30', TmZmf = '44', TmZm = '12';",
+        "D3WinUrl=" + ResultPages.Url("d3"), "P3WinUrl=" + ResultPages.Url("p3"));
+
+    public void Dispose()
+    {
+        Site.Dispose();
+        Pages.Dispose();
+    }
+}
+
+/// <summary>The start, the companies read, and the timer's automatic draw (JOBS.md 1, 2).</summary>
+public class SiteTests : IClassFixture<SiteFixture>
+{
+    private readonly TestSite mSite;
+
+    public SiteTests(SiteFixture vFixture)
+    {
+        mSite = vFixture.Site;
+    }
+
     [Fact]
     public void Start_LogsStart_ThenTheTimerTicksWithoutError()
     {
-        using (TestSite vSite = new TestSite("start", 8191))
-        {
-            Assert.Contains("应用程序开始!", vSite.EventLog());
-            // The first tick comes 30 seconds after the start.
-            string vLog = TestSupport.WaitFor(vSite.EventLog, "定时启动", 60);
-            Assert.Contains("定时启动", vLog);
-            Assert.DoesNotContain("定时错误", vLog);
-        }
+        Assert.Contains("应用程序开始!", mSite.EventLog());
+        // The first tick comes 30 seconds after the start.
+        string vLog = TestSupport.WaitFor(mSite.EventLog, "定时启动", 60);
+        Assert.Contains("定时启动", vLog);
+        Assert.DoesNotContain("定时错误", vLog);
+    }
+
+    [Fact]
+    public void Tick_DrawsEndedPeriods_StoringTheDigitsOfTheirPeriodsPage()
+    {
+        string vLog = TestSupport.WaitFor(mSite.EventLog, "自动开奖派彩完成:C01-D3-2026001", 60);
+        Assert.Contains("自动开奖派彩完成:C01-Tm-2026001", vLog);
+        System.Threading.Thread.Sleep(1000);
+        ClsDataManage vDataManage = new ClsDataManage("+8");
+        vDataManage.SqlConn = "Data Source=" + mSite.DataFile;
+        vDataManage.load();
+        Assert.Equal("C01:407:2 C02:-:0 C03:-:2", vDataManage.ExecuteData_Scalar("SELECT group_concat(CoNo || ':' || coalesce(TmZma || TmZmb || TmZmc, '-') || ':' || WinState, ' ') FROM D3NoWin"));
+        Assert.Equal("2:89900:auto", vDataManage.ExecuteData_Scalar("SELECT tmwin || ':' || tmwinje || ':' || ManageId FROM D3WinManage"));
+        Assert.Equal("-:0", vDataManage.ExecuteData_Scalar("SELECT coalesce(TmZma, '-') || ':' || WinState FROM P3NoWin"));
+        Assert.Equal("2:3900:2", vDataManage.ExecuteData_Scalar("SELECT tmwin || ':' || tmwinje || ':' || (SELECT WinState FROM TmNoWin) FROM tmWinManage"));
+        vDataManage.Unload();
     }
 }

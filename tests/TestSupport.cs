@@ -30,7 +30,11 @@ public static class TestSupport
     /// <summary>A new data file made from the schema, then the given SQL; returns its Jet connection string.</summary>
     public static string NewDatabase(string vName, string vSql = "")
     {
-        string vFile = Path.Combine(Temp, "db", vName + ".mdb");
+        return NewDatabaseAt(Path.Combine(Temp, "db", vName + ".mdb"), vSql);
+    }
+
+    public static string NewDatabaseAt(string vFile, string vSql)
+    {
         Directory.CreateDirectory(Path.GetDirectoryName(vFile));
         File.Delete(vFile);
         using (SqliteConnection vConnection = new SqliteConnection("Data Source=" + vFile))
@@ -100,7 +104,8 @@ public sealed class TestSite : IDisposable
     public readonly string Dir;
     public readonly int Port;
 
-    public TestSite(string vName, int vPort, params string[] vSettings)
+    /// <summary>The site's data file is made from the schema, then the given SQL.</summary>
+    public TestSite(string vName, int vPort, string vSql, params string[] vSettings)
     {
         Dir = Path.Combine(TestSupport.Temp, vName);
         Port = vPort;
@@ -127,6 +132,7 @@ public sealed class TestSite : IDisposable
             vConfig.Descendants("add").First(e => (string)e.Attribute("key") == vKey).SetAttributeValue("value", vSetting.Substring(vKey.Length + 1));
         }
         vConfig.Save(Path.Combine(Dir, "Web.config"));
+        TestSupport.NewDatabaseAt(DataFile, vSql);
 
         Process vStart = TestSupport.Run(Path.Combine(TestSupport.Root, "start.sh"), Dir + " " + Port + " " + (Port + 1000));
         vStart.WaitForExit();
