@@ -116,6 +116,7 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
         mPathFileNameDatabase = Application["MyDataFile"].ToString();
         mPathDatabase = Application["MyDataPath"].ToString();
         mTimeZone = Application["TimeZone"].ToString();
+        XmlOpen();
 
         if (XmlDatabaseSend())
         {
@@ -580,7 +581,7 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
                         //写入数据文件,出现异常,表示数据的真确性错误
                         if (f2.Length < tFileSize + tByteRead.Length)
                         {
-                            f2.SetLength(tStreamPointer);
+                            f2.SetLength(tFileSize);
                         }
 
                         f2.Position = tFileSize;
