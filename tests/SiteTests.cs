@@ -14,23 +14,29 @@ public sealed class SiteFixture : IDisposable
         "INSERT INTO P3Win (cono, UserId, tmDateNo, TmTypeId, TmNoValue, tmno, tmnoMemo, tmje, TmTypePl, tmnouser, UserLevel, RateMoney) VALUES ('C01', 'm01', 2026001, 4, '407', 'z', 'z', 100, 900, 0, 4, 1);" +
         "INSERT INTO tmWin (cono, UserId, tmDateNo, TmTypeId, TmNoValue, tmno, tmnoMemo, tmje, TmTypePl, tmnouser, UserLevel, RateMoney) VALUES ('C01', 'm01', 2026001, 1, '12', 'z', 'z', 100, 40, 0, 4, 1);" +
         "UPDATE TmNoWin SET TmZma = '01', TmZmb = '02', TmZmc = '13', TmZmd = '25', TmZme = '30', TmZmf = '44', TmZm = '12';",
-        "D3WinUrl=" + ResultPages.Url("d3"), "P3WinUrl=" + ResultPages.Url("p3"));
+        "D3WinUrl=" + ResultPages.Url("d3"), "P3WinUrl=" + ResultPages.Url("p3"),
+        "XmlDataUpdate=1", "WebReference.WebXmlDataUpdate=http://127.0.0.1:8196/WebXmlDataUpdate.asmx");
+    // The outside instance that the timer pushes the data file to.
+    public readonly TestSite Outside = new TestSite("outside", 8196, "", "TimerThreadingExecuteTask=0");
 
     public void Dispose()
     {
+        Outside.Dispose();
         Site.Dispose();
         Pages.Dispose();
     }
 }
 
-/// <summary>The start, the companies read, and the timer's automatic draw (JOBS.md 1, 2).</summary>
+/// <summary>The start, the companies read, and the timer's automatic draw and push (JOBS.md 1 to 3).</summary>
 public class SiteTests : IClassFixture<SiteFixture>
 {
     private readonly TestSite mSite;
+    private readonly TestSite mOutside;
 
     public SiteTests(SiteFixture vFixture)
     {
         mSite = vFixture.Site;
+        mOutside = vFixture.Outside;
     }
 
     [Fact]
@@ -57,5 +63,13 @@ public class SiteTests : IClassFixture<SiteFixture>
         Assert.Equal("-:0", vDataManage.ExecuteData_Scalar("SELECT coalesce(TmZma, '-') || ':' || WinState FROM P3NoWin"));
         Assert.Equal("2:3900:2", vDataManage.ExecuteData_Scalar("SELECT tmwin || ':' || tmwinje || ':' || (SELECT WinState FROM TmNoWin) FROM tmWinManage"));
         vDataManage.Unload();
+    }
+
+    [Fact]
+    public void Tick_PushesTheDataFileToTheOutsideInstance()
+    {
+        Assert.Contains("获取外网同步更新数据库完成!", TestSupport.WaitFor(mOutside.EventLog, "获取外网同步更新数据库完成!", 60));
+        Assert.Contains("外网数据同步启动!", mSite.EventLog());
+        Assert.Contains("本地数据同步到外网完成!", TestSupport.WaitFor(mSite.EventLog, "本地数据同步到外网完成!", 10));
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -116,7 +117,7 @@ public sealed class TestSite : IDisposable
         }
         Directory.CreateDirectory(Path.Combine(Dir, "App_Data"));
         Directory.CreateDirectory(Path.Combine(Dir, "bin"));
-        foreach (string vFile in new[] { "Global.asax", "WebXmlDataUpdate.asmx", "App_Data/schema.sql" })
+        foreach (string vFile in new[] { "Global.asax", "WebXmlDataUpdate.asmx", "App_Data/schema.sql", "App_Data/WebDatabase.xml.conifg" })
         {
             File.Copy(Path.Combine(vSrc, vFile), Path.Combine(Dir, vFile));
         }
@@ -150,6 +151,20 @@ public sealed class TestSite : IDisposable
     public string DataFile
     {
         get { return Path.Combine(Dir, "App_Data", "Data.mdb"); }
+    }
+
+    /// <summary>Calls a method of the site's WebXmlDataUpdate.asmx by HTTP POST; returns its answer's text.</summary>
+    public string Call(string vMethod)
+    {
+        WebClient vClient = new WebClient();
+        vClient.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
+        return XElement.Parse(vClient.UploadString(Url + "WebXmlDataUpdate.asmx/" + vMethod, "")).Value;
+    }
+
+    /// <summary>The SOAP calls the site has answered.</summary>
+    public int SoapCalls()
+    {
+        return File.ReadAllLines("/tmp/backend-" + Port + "/nginx-access.log").Count(l => l.Contains("\"POST /WebXmlDataUpdate.asmx HTTP"));
     }
 
     public string EventLog()
