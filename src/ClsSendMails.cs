@@ -45,8 +45,6 @@ public class ClsSendMails
             mail.To.Add(Men);
             SmtpClient sender = new SmtpClient();
             sender.Host = strHost;
-            // The explicit Credentials set below replace the default credentials.
-            sender.UseDefaultCredentials = true;
             NetworkCredential user1 = new NetworkCredential();
             user1.UserName = user;
             user1.Password = userPwd;
@@ -108,7 +106,6 @@ public class ClsSendMails
             msg.To.Add(ToAddress);
             SmtpClient sender = new SmtpClient();
             sender.Host = strHost;
-            sender.UseDefaultCredentials = true;
             NetworkCredential user1 = new NetworkCredential();
             user1.UserName = user;
             user1.Password = userPwd;
