@@ -73,3 +73,31 @@ public class SiteTests : IClassFixture<SiteFixture>
         Assert.Contains("本地数据同步到外网完成!", TestSupport.WaitFor(mSite.EventLog, "本地数据同步到外网完成!", 10));
     }
 }
+
+/// <summary>The end of the application (JOBS.md 4).</summary>
+public class EndTests
+{
+    [Fact]
+    public void Recycle_LogsTheEnd_ThenStartsAgain()
+    {
+        using (TestSite vSite = new TestSite("end", 8195, ""))
+        {
+            System.IO.File.SetLastWriteTime(System.IO.Path.Combine(vSite.Dir, "Web.config"), DateTime.Now);
+            string vLog = "";
+            for (int i = 0; i < 30 && !vLog.Contains("应用程序结束\t"); i++)
+            {
+                System.Threading.Thread.Sleep(1000);
+                try
+                {
+                    // A request starts the application again once it has ended.
+                    vSite.Call("ConnectionTest");
+                }
+                catch (System.Net.WebException)
+                {
+                }
+                vLog = vSite.EventLog();
+            }
+            Assert.Matches("^应用程序开始!\t.*\n应用程序结束\t.*\n应用程序开始!\t", vLog);
+        }
+    }
+}
