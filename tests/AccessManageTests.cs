@@ -13,9 +13,7 @@ public class AccessManageTests
 
         Assert.True(new ClsAccessManage().Compact(vSource, "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + vDestFile, vDestFile));
 
-        ClsDataManage vDataManage = new ClsDataManage("+8");
-        vDataManage.SqlConn = "Data Source=" + vDestFile;
-        vDataManage.load();
+        ClsDataManage vDataManage = TestSupport.OpenDataManage("Data Source=" + vDestFile);
         Assert.Equal("Demo Lottery", vDataManage.ExecuteData_Scalar("SELECT CoName FROM CoSystem"));
         vDataManage.Unload();
     }

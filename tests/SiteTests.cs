@@ -55,9 +55,7 @@ public class SiteTests : IClassFixture<SiteFixture>
         string vLog = TestSupport.WaitFor(mSite.EventLog, "自动开奖派彩完成:C01-D3-2026001", 60);
         Assert.Contains("自动开奖派彩完成:C01-Tm-2026001", vLog);
         System.Threading.Thread.Sleep(1000);
-        ClsDataManage vDataManage = new ClsDataManage("+8");
-        vDataManage.SqlConn = "Data Source=" + mSite.DataFile;
-        vDataManage.load();
+        ClsDataManage vDataManage = TestSupport.OpenDataManage("Data Source=" + mSite.DataFile);
         Assert.Equal("C01:407:2 C02:-:0 C03:-:2", vDataManage.ExecuteData_Scalar("SELECT group_concat(CoNo || ':' || coalesce(TmZma || TmZmb || TmZmc, '-') || ':' || WinState, ' ') FROM D3NoWin"));
         Assert.Equal("2:89900:auto", vDataManage.ExecuteData_Scalar("SELECT tmwin || ':' || tmwinje || ':' || ManageId FROM D3WinManage"));
         Assert.Equal("-:0", vDataManage.ExecuteData_Scalar("SELECT coalesce(TmZma, '-') || ':' || WinState FROM P3NoWin"));

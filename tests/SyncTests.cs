@@ -34,9 +34,7 @@ public class SyncTests : IClassFixture<SyncFixture>
 
     private static void Change(TestSite vSite, string vSql)
     {
-        ClsDataManage vDataManage = new ClsDataManage("+8");
-        vDataManage.SqlConn = "Data Source=" + vSite.DataFile;
-        vDataManage.load();
+        ClsDataManage vDataManage = TestSupport.OpenDataManage("Data Source=" + vSite.DataFile);
         vDataManage.ExecuteDataUpdate(vSql);
         vDataManage.Unload();
     }

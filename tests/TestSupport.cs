@@ -49,8 +49,14 @@ public static class TestSupport
     /// <summary>ClsDataManage, loaded, on a new data file (schema, seed, then the given SQL).</summary>
     public static ClsDataManage NewDataManage(string vName, string vSql = "")
     {
+        return OpenDataManage(NewDatabase(vName, vSql));
+    }
+
+    /// <summary>ClsDataManage, loaded, on the data file of the connection string.</summary>
+    public static ClsDataManage OpenDataManage(string vSqlConn)
+    {
         ClsDataManage vDataManage = new ClsDataManage("+8");
-        vDataManage.SqlConn = NewDatabase(vName, vSql);
+        vDataManage.SqlConn = vSqlConn;
         vDataManage.load();
         return vDataManage;
     }
