@@ -5,4 +5,4 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 dotnet build tests/Backend.Tests.csproj -v q -nologo
-mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net452/xunit.console.exe tests/bin/Backend.Tests.dll -parallel none "$@"
+mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net452/xunit.console.exe tests/bin/Backend.Tests.dll -parallel none "$@"
