@@ -180,11 +180,6 @@ namespace System.Data.OleDb
         {
         }
 
-        public OleDbCommand(string vCommandText)
-        {
-            CommandText = vCommandText;
-        }
-
         public OleDbCommand(string vCommandText, OleDbConnection vConnection)
         {
             CommandText = vCommandText;
