@@ -190,8 +190,9 @@ namespace System.Data.OleDb
         internal SqliteCommand ToSqlite()
         {
             SqliteCommand vCommand = new SqliteCommand(JetToSqlite.Translate(CommandText), Connection.Inner);
-            if (Transaction != null)
+            if (Transaction != null && Transaction.Inner.Connection != null)
             {
+                // A transaction that has ended no longer holds a connection: the command runs without one.
                 vCommand.Transaction = Transaction.Inner;
             }
             for (int i = 0; i < Parameters.Count; i++)

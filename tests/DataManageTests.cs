@@ -44,7 +44,7 @@ public class DataManageTests
         Assert.Equal("Changed", vDataManage.ExecuteData_Scalar("SELECT CoName FROM CoSystem"));
         vDataManage.TransactionRollback();
         vDataManage.TransactionDispose();
-        vDataManage.Transaction = null;
+        // The ended transaction stays in ClsDataManage: later commands run without one.
         Assert.Equal("Demo Lottery", vDataManage.ExecuteData_Scalar("SELECT CoName FROM CoSystem"));
         vDataManage.Unload();
     }
@@ -101,7 +101,7 @@ public class DataManageTests
         vDataManage.TransactionBegin();
         Assert.Equal(1, vDataManage.ExecuteDataUpdate(vPage, "DELETE FROM T_SystemSession", vDataManage.Transaction));
         vDataManage.TransactionCommit();
-        vDataManage.Transaction = null;
+        vDataManage.TransactionDispose();
         Assert.Equal("0", vDataManage.ExecuteData_Scalar("SELECT count(1) FROM T_SystemSession"));
         vDataManage.Unload();
     }
