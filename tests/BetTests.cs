@@ -27,14 +27,14 @@ public class BetTests
         Assert.True(vChip.ChipTm_Add(vConnection, vTrans, "0", "01", "2026001", "1", "特码25", "25", "特码25", "40", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "100", "7", "v1", "P1", "N1"));
         Assert.True(vChip.ChipD3_Add(vConnection, vTrans, "0", "01", "2026001", "1", "和值11", "11", "和值11", "60", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "50", "8", "v2"));
         Assert.True(vChip.ChipP3_Add(vConnection, vTrans, "0", "02", "2026001", "2", "一字4", "4", "一字4", "3.5", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "20", "9", "v3"));
-        Assert.True(vChip.ChipOt_Add(vConnection, vTrans, "TM", "0", "02", "2026001", "3", "特码大", "da", "特码大", "1.95", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "30", "10", "v4", "1"));
+        Assert.True(vChip.ChipOt_Add(vConnection, vTrans, "TM", "0", "02", "2026001", "3", "特码大", "big", "特码大", "1.95", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "30", "10", "v4", "1"));
         Assert.True(vChip.ChipOt_Add(vConnection, vTrans, "P3", "0", "01", "2026001", "1", "和值11", "11", "和值11", "60", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "40", "11", "v5", "1"));
         // A bet without a value is not written.
         Assert.False(vChip.ChipD3_Add(vConnection, vTrans, "0", "01", "2026001", "1", "和值11", "", "和值11", "60", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "50", "8", "v2"));
         vDataManage.TransactionCommit();
         vDataManage.Transaction = null;
 
-        Assert.Equal("0,2026001,1,25,特码25,100,40,m01,-|0,2026001,3,da,特码大,30,1.95,m01,1", Rows(vDataManage, "tmWin"));
+        Assert.Equal("0,2026001,1,25,特码25,100,40,m01,-|0,2026001,3,big,特码大,30,1.95,m01,1", Rows(vDataManage, "tmWin"));
         Assert.Equal("N1/P1/1", vDataManage.ExecuteData_Scalar("SELECT ChipNo || '/' || PrintNo || '/' || RateMoney FROM tmWin WHERE TmTypeId = 1"));
         Assert.Equal("1,2026001,1,11,和值11,50,60,m01,-", Rows(vDataManage, "D3Win"));
         Assert.Equal("2,2026001,2,4,一字4,20,3.5,m01,-|2,2026001,1,11,和值11,40,60,m01,-", Rows(vDataManage, "P3Win"));
@@ -150,7 +150,7 @@ public class BetTests
         vDataManage.TransactionCommit();
         vDataManage.Transaction = null;
 
-        Assert.Equal("0,2026001,1,25,特码25,100,40,m01,0|0,2026001,3,da,特码大,30,1.95,a01,1|0,2026001,10,01;02;03,三全中(01;02;03),10,600,m01,0|0,2026001,10,04;05;06,三全中(04;05;06),10,600,m01,0", Rows(vDataManage, "tmWin"));
+        Assert.Equal("0,2026001,1,25,特码25,100,40,m01,0|0,2026001,3,big,特码大,30,1.95,a01,1|0,2026001,10,01;02;03,三全中(01;02;03),10,600,m01,0|0,2026001,10,04;05;06,三全中(04;05;06),10,600,m01,0", Rows(vDataManage, "tmWin"));
         Assert.Equal("1,2026001,1,11,和值11,50,60,m01,-|1,2026001,2,4,一字4,20,3.5,m01,-", Rows(vDataManage, "D3Win"));
         Assert.Equal("2,2026001,21,1;2;3,复式直选(1;2;3),6,300,m01,-", Rows(vDataManage, "P3Win"));
         // The manager's supplement is not charged to the member.

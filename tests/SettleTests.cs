@@ -41,8 +41,8 @@ public class SettleTests
     [InlineData("P3", D3Draw)]
     public void Period_Settled_WinLoseTie_AndARerunReplacesThePayouts(string vGame, string vDraw)
     {
-        // Tm: special number 12 (xiao, goat); 1 wins at 40, 3 'da' loses, 16 合数 'da' loses (1+2),
-        // 37 七色波 'red' wins at 2.8, 4 'xiao' wins at 1.95. D3/P3 4 0 7: 4 直选 wins at 900, 5 百位大
+        // Tm: special number 12 (small, goat); 1 wins at 40, 3 'big' loses, 16 合数 'big' loses (1+2),
+        // 37 七色波 'red' wins at 2.8, 4 'small' wins at 1.95. D3/P3 4 0 7: 4 直选 wins at 900, 5 百位大
         // loses, 8 百十和大 (4+0) loses, 1 和值11 wins at 60, 6 十位小 wins at 1.95.
         string vBets = vGame == "Tm" ? Bet("Tm", 1, "12") + Bet("Tm", 3) + Bet("Tm", 16) + Bet("Tm", 37) + Bet("Tm", 4)
             : Bet(vGame, 4) + Bet(vGame, 5) + Bet(vGame, 8) + Bet(vGame, 1) + Bet(vGame, 6);
@@ -91,9 +91,9 @@ public class SettleTests
     // 不中 (lmbz): none of the numbers drawn.
     [InlineData(28, "03;04;05", 2)]
     [InlineData(28, "03;12", 1)]
-    // 正码过关 (zmgg): every position's pick.
-    [InlineData(15, "a-xiao;d-da;f-green", 2)]
-    [InlineData(15, "a-xiao;d-xiao", 1)]
+    // 正码过关 (zmgg): every position's pick; a (01) is small and odd, so 'a-big' is not found in 'a-odd'.
+    [InlineData(15, "a-small;d-big;f-green", 2)]
+    [InlineData(15, "a-big;c-odd", 1)]
     // 合肖 (12sx): the special number's zodiac among the picks.
     [InlineData(17, "horse;goat", 2)]
     [InlineData(17, "horse;pig", 1)]
@@ -123,9 +123,9 @@ public class SettleTests
 
     [Theory]
     // 49 drawn: a tie for big/small (exact), 六肖 (lx), 半波 (12sx).
-    [InlineData(3, "da")]
+    [InlineData(3, "big")]
     [InlineData(22, "horse;goat")]
-    [InlineData(25, "green-he;red-da")]
+    [InlineData(25, "green-he;red-big")]
     public void TmRules_49IsATie(int vTypeId, string vValue)
     {
         ClsDataManage vDataManage = Settle("tm-tie", "Tm", TmDraw.Replace("'12'", "'49'"), Bet("Tm", vTypeId, vValue));
@@ -144,7 +144,7 @@ public class SettleTests
     [InlineData(D3Draw, 4, "470", 1)]
     [InlineData(D3Draw, 10, "1", 2)]
     [InlineData(D3Draw, 11, "5", 1)]
-    [InlineData("TmZma = '4', TmZmb = '5', TmZmc = '7'", 8, "da", 0)]
+    [InlineData("TmZma = '4', TmZmb = '5', TmZmc = '7'", 8, "big", 0)]
     // 组三 (z3): a pair drawn, every digit picked.
     [InlineData("TmZma = '4', TmZmb = '7', TmZmc = '4'", 19, "47", 2)]
     [InlineData(D3Draw, 19, "047", 1)]

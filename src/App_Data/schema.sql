@@ -257,20 +257,20 @@ FROM P3UserClass u JOIN SystemUsers s ON s.CoNo = u.CoNo AND s.UserId = u.UserId
 JOIN P3Class c ON c.CoNo = u.CoNo AND c.AdminId = s.AdminId AND c.TmClassId = u.TmClassId;
 
 -- The draws, from the stored numbers. In the values below 'he' stands only for a tie: the
--- settlement makes every bet a tie whose TmAwardJsgs column holds it. Big/small: 'da'/'xiao',
--- odd/even: 'dan'/'shuang', colours: 'red', 'blue', 'green', zodiacs: English names.
+-- settlement makes every bet a tie whose TmAwardJsgs column holds it. Big/small: 'big'/'small',
+-- odd/even: 'odd'/'even', colours: 'red', 'blue', 'green', zodiacs: English names.
 
--- Mark Six numbers '01'..'49' (two digits, as stored in TmNoWin and bet on): Da 'da' from 25,
+-- Mark Six numbers '01'..'49' (two digits, as stored in TmNoWin and bet on): Da 'big' from 25,
 -- Xa odd/even, HeDa and HeXa the same of the digit sum (big from 7), Ball the colour, Property
 -- the zodiac ('horse' for 01, then backwards a year each: 02 'snake' .. 12 'goat', 13 'horse').
 -- 49 is 'he' for Da, Xa, HeDa and HeXa.
 CREATE TABLE TmNumber (Number TEXT PRIMARY KEY, Da TEXT, Xa TEXT, HeDa TEXT, HeXa TEXT, Ball TEXT, Property TEXT);
 WITH RECURSIVE n(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM n WHERE x < 49)
 INSERT INTO TmNumber SELECT printf('%02d', x),
-    CASE WHEN x = 49 THEN 'he' WHEN x >= 25 THEN 'da' ELSE 'xiao' END,
-    CASE WHEN x = 49 THEN 'he' WHEN x % 2 = 1 THEN 'dan' ELSE 'shuang' END,
-    CASE WHEN x = 49 THEN 'he' WHEN x / 10 + x % 10 >= 7 THEN 'da' ELSE 'xiao' END,
-    CASE WHEN x = 49 THEN 'he' WHEN (x / 10 + x % 10) % 2 = 1 THEN 'dan' ELSE 'shuang' END,
+    CASE WHEN x = 49 THEN 'he' WHEN x >= 25 THEN 'big' ELSE 'small' END,
+    CASE WHEN x = 49 THEN 'he' WHEN x % 2 = 1 THEN 'odd' ELSE 'even' END,
+    CASE WHEN x = 49 THEN 'he' WHEN x / 10 + x % 10 >= 7 THEN 'big' ELSE 'small' END,
+    CASE WHEN x = 49 THEN 'he' WHEN (x / 10 + x % 10) % 2 = 1 THEN 'odd' ELSE 'even' END,
     CASE WHEN x IN (1, 2, 7, 8, 12, 13, 18, 19, 23, 24, 29, 30, 34, 35, 40, 45, 46) THEN 'red'
          WHEN x IN (3, 4, 9, 10, 14, 15, 20, 25, 26, 31, 36, 37, 41, 42, 47, 48) THEN 'blue' ELSE 'green' END,
     CASE (x - 1) % 12 WHEN 0 THEN 'horse' WHEN 1 THEN 'snake' WHEN 2 THEN 'dragon' WHEN 3 THEN 'rabbit'
@@ -280,15 +280,15 @@ FROM n;
 
 -- A company's Tm draw: TmZm* of the special number TmZm (Da, Xa, Heda, Ball, Property), TmZmA*
 -- .. TmZmF* of the regular numbers a..f (Da, Xa, He = digit sum odd/even, Ball, Property);
--- TmZmSum the sum of all seven (Sumda 'da' from 175, Sumxa odd/even), the sum of the six
+-- TmZmSum the sum of all seven (Sumda 'big' from 175, Sumxa odd/even), the sum of the six
 -- regular ones big from 150 (TmzmzsumDA) and odd/even (TmzmzsumXA); TmZmQS the colour most
 -- drawn, the special number counting 1.5, 'he' when two colours share the most.
 CREATE VIEW v_tmdraw AS
 SELECT d.*, d.zsum + CAST(d.TmZm AS INTEGER) AS TmZmSum,
-    CASE WHEN d.zsum + CAST(d.TmZm AS INTEGER) >= 175 THEN 'da' ELSE 'xiao' END AS TmZmSumda,
-    CASE WHEN (d.zsum + CAST(d.TmZm AS INTEGER)) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS TmZmSumxa,
-    CASE WHEN d.zsum >= 150 THEN 'da' ELSE 'xiao' END AS TmzmzsumDA,
-    CASE WHEN d.zsum % 2 = 1 THEN 'dan' ELSE 'shuang' END AS TmzmzsumXA,
+    CASE WHEN d.zsum + CAST(d.TmZm AS INTEGER) >= 175 THEN 'big' ELSE 'small' END AS TmZmSumda,
+    CASE WHEN (d.zsum + CAST(d.TmZm AS INTEGER)) % 2 = 1 THEN 'odd' ELSE 'even' END AS TmZmSumxa,
+    CASE WHEN d.zsum >= 150 THEN 'big' ELSE 'small' END AS TmzmzsumDA,
+    CASE WHEN d.zsum % 2 = 1 THEN 'odd' ELSE 'even' END AS TmzmzsumXA,
     CASE WHEN qsred > qsblue AND qsred > qsgreen THEN 'red' WHEN qsblue > qsred AND qsblue > qsgreen THEN 'blue'
          WHEN qsgreen > qsred AND qsgreen > qsblue THEN 'green' ELSE 'he' END AS TmZmQS
 FROM (
@@ -324,16 +324,16 @@ SELECT Game, DrawCoNo, TmWinNo, WinState, TmZma, TmZmb, TmZmc, a + b + c AS TmZm
     TmZma || ';' || TmZmb || ';' || TmZmc AS TmZm1z, lo || mi || ';' || lo || hi || ';' || mi || hi AS TmZm2z,
     lo || mi || hi AS TmZm3z, TmZma || TmZmb AS TmZmbs, TmZma || TmZmc AS TmZmbg, TmZmb || TmZmc AS TmZmsg,
     TmZma || TmZmb || TmZmc AS TmZmbsg,
-    CASE WHEN a >= 5 THEN 'da' ELSE 'xiao' END AS tmaDa, CASE WHEN b >= 5 THEN 'da' ELSE 'xiao' END AS tmbDa,
-    CASE WHEN c >= 5 THEN 'da' ELSE 'xiao' END AS tmcDa,
-    CASE WHEN a % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmaXa, CASE WHEN b % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmbXa,
-    CASE WHEN c % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmcXa,
-    CASE WHEN a + b = 9 THEN 'he' WHEN a + b > 9 THEN 'da' ELSE 'xiao' END AS tmabDa,
-    CASE WHEN a + c = 9 THEN 'he' WHEN a + c > 9 THEN 'da' ELSE 'xiao' END AS tmacDa,
-    CASE WHEN b + c = 9 THEN 'he' WHEN b + c > 9 THEN 'da' ELSE 'xiao' END AS tmbcDa,
-    CASE WHEN (a + b) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmabXa,
-    CASE WHEN (a + c) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmacXa,
-    CASE WHEN (b + c) % 2 = 1 THEN 'dan' ELSE 'shuang' END AS tmbcXa, hi - lo AS TmKd
+    CASE WHEN a >= 5 THEN 'big' ELSE 'small' END AS tmaDa, CASE WHEN b >= 5 THEN 'big' ELSE 'small' END AS tmbDa,
+    CASE WHEN c >= 5 THEN 'big' ELSE 'small' END AS tmcDa,
+    CASE WHEN a % 2 = 1 THEN 'odd' ELSE 'even' END AS tmaXa, CASE WHEN b % 2 = 1 THEN 'odd' ELSE 'even' END AS tmbXa,
+    CASE WHEN c % 2 = 1 THEN 'odd' ELSE 'even' END AS tmcXa,
+    CASE WHEN a + b = 9 THEN 'he' WHEN a + b > 9 THEN 'big' ELSE 'small' END AS tmabDa,
+    CASE WHEN a + c = 9 THEN 'he' WHEN a + c > 9 THEN 'big' ELSE 'small' END AS tmacDa,
+    CASE WHEN b + c = 9 THEN 'he' WHEN b + c > 9 THEN 'big' ELSE 'small' END AS tmbcDa,
+    CASE WHEN (a + b) % 2 = 1 THEN 'odd' ELSE 'even' END AS tmabXa,
+    CASE WHEN (a + c) % 2 = 1 THEN 'odd' ELSE 'even' END AS tmacXa,
+    CASE WHEN (b + c) % 2 = 1 THEN 'odd' ELSE 'even' END AS tmbcXa, hi - lo AS TmKd
 FROM (SELECT *, min(a, b, c) AS lo, max(a, b, c) AS hi, a + b + c - min(a, b, c) - max(a, b, c) AS mi FROM (
     SELECT 'D3' AS Game, CoNo AS DrawCoNo, TmWinNo, WinState, TmZma, TmZmb, TmZmc,
         CAST(TmZma AS INTEGER) AS a, CAST(TmZmb AS INTEGER) AS b, CAST(TmZmc AS INTEGER) AS c FROM D3NoWin
@@ -424,44 +424,44 @@ INSERT INTO P3UserClass SELECT CoNo, 'm01', TmClassId, 5000, 10, 5000, 20000 FRO
 INSERT INTO TmType (TmTypeId, CoNo, TmClassId, TmTypeName, TmTypeCaption, TmTypeValue, TmTypePl, TmTypePla, TmAwardJsgs) VALUES
     (1, 'C01', '01', '特码25', 't01a', '25', 40, 0, 'TmZm'),
     (2, 'C01', '01', '特码13', 't01b', '13', 40, 0, 'TmZm'),
-    (3, 'C01', '02', '特码大', 't02a', 'da', 1.95, 0, 'TmZmDa'),
-    (4, 'C01', '02', '特码小', 't02b', 'xiao', 1.95, 0, 'TmZmDa'),
-    (5, 'C01', '03', '特码单', 't03a', 'dan', 1.95, 0, 'TmZmXa'),
+    (3, 'C01', '02', '特码大', 't02a', 'big', 1.95, 0, 'TmZmDa'),
+    (4, 'C01', '02', '特码小', 't02b', 'small', 1.95, 0, 'TmZmDa'),
+    (5, 'C01', '03', '特码单', 't03a', 'odd', 1.95, 0, 'TmZmXa'),
     (6, 'C01', '04', '特码红波', 't04a', 'red', 2.8, 0, 'TmZmBall'),
     (7, 'C01', '05', '正码25', 't05a', '25', 6.5, 0, 'TmZmz'),
-    (8, 'C01', '06', '正码和大', 't06a', 'da', 1.95, 0, 'TmzmzsumDA'),
-    (9, 'C01', '07', '正码和单', 't07a', 'dan', 1.95, 0, 'TmzmzsumXA'),
+    (8, 'C01', '06', '正码和大', 't06a', 'big', 1.95, 0, 'TmzmzsumDA'),
+    (9, 'C01', '07', '正码和单', 't07a', 'odd', 1.95, 0, 'TmzmzsumXA'),
     (10, 'C01', '08', '三全中', 't08a', '01;02;03', 600, 0, 'TmZmzlm'),
     (11, 'C01', '09', '二全中', 't09a', '01;02', 60, 0, 'TmZmzlm'),
     (12, 'C01', '10', '三中二', 't10a', '01;02;03', 20, 100, 'TmZmzt'),
     (13, 'C01', '11', '二中特', 't11a', '01;02', 30, 50, 'TmZmzt'),
     (14, 'C01', '12', '特串', 't12a', '01;25', 130, 0, 'TmZmztc'),
-    (15, 'C01', '13', '正码过关', 't13a', 'a-da;b-dan', 3.8, 0, 'zmgg'),
-    (16, 'C01', '14', '特码合数大', 't14a', 'da', 1.95, 0, 'TmZmHeda'),
+    (15, 'C01', '13', '正码过关', 't13a', 'a-big;b-odd', 3.8, 0, 'zmgg'),
+    (16, 'C01', '14', '特码合数大', 't14a', 'big', 1.95, 0, 'TmZmHeda'),
     (17, 'C01', '15', '合肖马羊', 't15a', 'horse;goat', 5.5, 0, 'TmZmProperty'),
-    (18, 'C01', '16', '正一大', 't16a', 'da', 1.95, 0, 'TmZmADa'),
-    (19, 'C01', '17', '正一单', 't17a', 'dan', 1.95, 0, 'TmZmAXa'),
-    (20, 'C01', '18', '正一合单', 't18a', 'dan', 1.95, 0, 'TmZmAHe'),
+    (18, 'C01', '16', '正一大', 't16a', 'big', 1.95, 0, 'TmZmADa'),
+    (19, 'C01', '17', '正一单', 't17a', 'odd', 1.95, 0, 'TmZmAXa'),
+    (20, 'C01', '18', '正一合单', 't18a', 'odd', 1.95, 0, 'TmZmAHe'),
     (21, 'C01', '19', '一肖马', 't19a', '01.13.25.37.49', 2, 0, 'TmZmz'),
     (22, 'C01', '20', '六肖', 'sx6', 'horse;goat;monkey;rooster;dog;pig', 1.9, 0, 'tmzmproperty'),
     (23, 'C01', '20', '六肖不中', 'sx6n', 'horse;goat;monkey;rooster;dog;pig', 1.9, 0, 'tmzmproperty'),
-    (24, 'C01', '21', '总和双', 't21a', 'shuang', 1.95, 0, 'TmZmSumxa'),
-    (25, 'C01', '22', '红大蓝大', 't22a', 'red-da;blue-da', 3, 0, 'tmzmbbda'),
-    (26, 'C01', '23', '红单红双', 't23a', 'red-dan;red-shuang', 3, 0, 'tmzmbbxa'),
+    (24, 'C01', '21', '总和双', 't21a', 'even', 1.95, 0, 'TmZmSumxa'),
+    (25, 'C01', '22', '红大蓝大', 't22a', 'red-big;blue-big', 3, 0, 'tmzmbbda'),
+    (26, 'C01', '23', '红单红双', 't23a', 'red-odd;red-even', 3, 0, 'tmzmbbxa'),
     (27, 'C01', '24', '五尾', 't24a', '05.15.25.35.45', 1.8, 0, 'TmZmz'),
     (28, 'C01', '25', '五不中', 't25a', '01;02;03;04;05', 2.2, 0, 'TmZmbz'),
-    (29, 'C01', '26', '正二大', 't26a', 'da', 1.95, 0, 'TmZmBDa'),
-    (30, 'C01', '27', '正二单', 't27a', 'dan', 1.95, 0, 'TmZmBXa'),
+    (29, 'C01', '26', '正二大', 't26a', 'big', 1.95, 0, 'TmZmBDa'),
+    (30, 'C01', '27', '正二单', 't27a', 'odd', 1.95, 0, 'TmZmBXa'),
     (31, 'C01', '28', '正二红', 't28a', 'red', 2.8, 0, 'TmZmBBall'),
-    (32, 'C01', '29', '正三大', 't29a', 'da', 1.95, 0, 'TmZmCDa'),
-    (33, 'C01', '30', '正三单', 't30a', 'dan', 1.95, 0, 'TmZmCXa'),
+    (32, 'C01', '29', '正三大', 't29a', 'big', 1.95, 0, 'TmZmCDa'),
+    (33, 'C01', '30', '正三单', 't30a', 'odd', 1.95, 0, 'TmZmCXa'),
     (34, 'C01', '31', '正三红', 't31a', 'red', 2.8, 0, 'TmZmCBall'),
     (35, 'C01', '35', '正一红', 't35a', 'red', 2.8, 0, 'TmZmABall'),
     (36, 'C01', '36', '红蓝', 't36a', 'red;blue', 1.4, 0, 'TmZmBall'),
     (37, 'C01', '37', '七色波红', 't37a', 'red', 2.8, 0, 'TmZmQS'),
     (38, 'C01', '38', '二连肖', 't38a', 'Y', 3.5, 0, 'Tmlx'),
     (39, 'C01', '39', '二连尾', 't39a', 'Y', 3, 0, 'tmlw'),
-    (40, 'C01', '41', '总和大', 't41a', 'da', 1.95, 0, 'TmZmSumda'),
+    (40, 'C01', '41', '总和大', 't41a', 'big', 1.95, 0, 'TmZmSumda'),
     (41, 'C01', '42', '正码13', 't42a', '13', 6.5, 0, 'TmZmz'),
     (42, 'C01', '43', '三连肖', 't43a', 'Y', 10, 0, 'Tmlx'),
     (43, 'C01', '44', '四连肖', 't44a', 'Y', 30, 0, 'Tmlx'),
@@ -474,11 +474,11 @@ INSERT INTO D3Type (TmTypeId, CoNo, TmClassId, TmTypeName, TmTypeCaption, TmType
     (2, 'C01', '02', '一字4', 'c02a', '4', 3.5, 0, 'TmZm1z'),
     (3, 'C01', '03', '二字47', 'c03a', '47', 20, 0, 'TmZm2z'),
     (4, 'C01', '04', '直选407', 'c04a', '407', 900, 0, 'TmZmbsg'),
-    (5, 'C01', '11', '百位大', 'c11a', 'da', 1.95, 0, 'tmaDa'),
-    (6, 'C01', '12', '十位小', 'c12a', 'xiao', 1.95, 0, 'tmbDa'),
-    (7, 'C01', '13', '个位大', 'c13a', 'da', 1.95, 0, 'tmcDa'),
-    (8, 'C01', '20', '百十和大', 'c20a', 'da', 2, 0, 'tmabDa'),
-    (9, 'C01', '21', '百位单', 'c21a', 'dan', 1.95, 0, 'tmaXa'),
+    (5, 'C01', '11', '百位大', 'c11a', 'big', 1.95, 0, 'tmaDa'),
+    (6, 'C01', '12', '十位小', 'c12a', 'small', 1.95, 0, 'tmbDa'),
+    (7, 'C01', '13', '个位大', 'c13a', 'big', 1.95, 0, 'tmcDa'),
+    (8, 'C01', '20', '百十和大', 'c20a', 'big', 2, 0, 'tmabDa'),
+    (9, 'C01', '21', '百位单', 'c21a', 'odd', 1.95, 0, 'tmaXa'),
     (10, 'C01', '25', '和尾1', 'c25a', '1', 9, 0, 'hswbsg'),
     (11, 'C01', '26', '百十和尾4', 'c26a', '4', 9, 0, 'hswbs'),
     (12, 'C01', '27', '百个和尾1', 'c27a', '1', 9, 0, 'hswbg'),
