@@ -141,6 +141,8 @@ public class Global : System.Web.HttpApplication
         try
         {
             System.Configuration.Configuration webConfigApp = WebConfigurationManager.OpenWebConfiguration("~");
+            webConfigApp.AppSettings.Settings[key].Value = value;
+            webConfigApp.Save();
             return true;
         }
         catch

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 /// <summary>The site under its host, with the result pages' stand-in serving the seed periods' draws.</summary>
@@ -96,6 +97,29 @@ public class EndTests
                 vLog = vSite.EventLog();
             }
             Assert.Matches("^应用程序开始!\t.*\n应用程序结束\t.*\n应用程序开始!\t", vLog);
+        }
+    }
+}
+
+/// <summary>Setting one key of the site's Web.config from a page (JOBS.md 34).</summary>
+public class SettingsTests
+{
+    [Fact]
+    public void SetConfig_WritesTheKeysValue_AndFailsForAKeyThatIsNotThere()
+    {
+        using (TestSite vSite = new TestSite("settings", 8198, ""))
+        {
+            // The site's pages are not part of the project: a page of one line calls it.
+            System.IO.File.WriteAllText(System.IO.Path.Combine(vSite.Dir, "SetConfig.aspx"),
+                "<%@ Page Language=\"C#\" %><%= Global.SetConfig(Request.QueryString[\"key\"], Request.QueryString[\"value\"]) %>");
+            string vConfigFile = System.IO.Path.Combine(vSite.Dir, "Web.config");
+            System.Net.WebClient vClient = new System.Net.WebClient();
+            Assert.Equal("True", vClient.DownloadString(vSite.Url + "SetConfig.aspx?key=PageRowNumber&value=33"));
+            Assert.Equal("33", (string)System.Xml.Linq.XDocument.Load(vConfigFile).Descendants("add").First(e => (string)e.Attribute("key") == "PageRowNumber").Attribute("value"));
+
+            string vConfig = System.IO.File.ReadAllText(vConfigFile);
+            Assert.Equal("False", vClient.DownloadString(vSite.Url + "SetConfig.aspx?key=NoSuchKey&value=1"));
+            Assert.Equal(vConfig, System.IO.File.ReadAllText(vConfigFile));
         }
     }
 }
