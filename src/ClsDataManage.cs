@@ -15,7 +15,7 @@ public class ClsDataManage
 
     private string mMySqlConn;
 
-    public static string mTimeZone = "+8";
+    public string mTimeZone = "+8";
 
     /// <summary>
     /// DataManage 构造函数
@@ -162,8 +162,7 @@ public class ClsDataManage
     public int ExecuteDataUpdate(System.Web.UI.Page vPage, string vMySqlStr, OleDbTransaction vTrans)
     {
         OleDbCommand vSqlCom = new OleDbCommand(vMySqlStr, myConnection);
-        if (mMyTrans != null)
-            vSqlCom.Transaction = mMyTrans;
+        vSqlCom.Transaction = vTrans ?? mMyTrans;
             return vSqlCom.ExecuteNonQuery();
     }
 
@@ -237,6 +236,7 @@ public class ClsDataManage
         vDA.SelectCommand = new OleDbCommand();
         vDA.SelectCommand.Connection = myConnection;
         vDA.SelectCommand.CommandText = vSqlStr;
+        vDA.SelectCommand.Transaction = mMyTrans;
         DataSet vDS = new DataSet();
         vDA.Fill(vDS);
         vDA.Dispose();
@@ -376,6 +376,7 @@ public class ClsDataManage
                 vCoBylaw = vCoBylaw.Replace("[CoName]", vSqlReader["CoName"].ToString());
                 vCoBylaw = vCoBylaw.Replace("[Co]", vSqlReader["CoNameCaption"].ToString());
             }
+            vSqlReader.Dispose();
 
             return true;
 
@@ -411,6 +412,7 @@ public class ClsDataManage
                 vCoAgreement = vCoAgreement.Replace("[Co]", vSqlReader["CoNameCaption"].ToString());
 
             }
+            vSqlReader.Dispose();
 
             return true;
 
@@ -441,6 +443,7 @@ public class ClsDataManage
             {
                 vCoName = vSqlReader["CoName"].ToString();
             }
+            vSqlReader.Dispose();
 
             return true;
 
@@ -751,13 +754,13 @@ public class ClsDataManage
             switch (vChipType)
             {
                 case "0":
-                    vSqlCom.CommandText = "update tmWin set ManageId =@lManageId ,ManageDelete =  1 where sysid = @lsysid and CoNo = @lCoNo  ";
+                    vSqlCom.CommandText = "update tmWin set ManageId =@lManageId ,ManageDelete =  1 where sysid = @lsysid and CoNo = @lCoNo and ManageDelete = 0 ";
                     break;
                 case "1":
-                    vSqlCom.CommandText = "update d3Win set ManageId =@lManageId ,ManageDelete =  1 where sysid = @lsysid and CoNo = @lCoNo  ";
+                    vSqlCom.CommandText = "update d3Win set ManageId =@lManageId ,ManageDelete =  1 where sysid = @lsysid and CoNo = @lCoNo and ManageDelete = 0 ";
                     break;
                 case "2":
-                    vSqlCom.CommandText = "update p3Win set ManageId =@lManageId ,ManageDelete =  1 where sysid = @lsysid and CoNo = @lCoNo  ";
+                    vSqlCom.CommandText = "update p3Win set ManageId =@lManageId ,ManageDelete =  1 where sysid = @lsysid and CoNo = @lCoNo and ManageDelete = 0 ";
                     break;
             }
             vSqlCom.Connection = myConnection;
@@ -847,24 +850,21 @@ public class ClsDataManage
             switch(vGameType.ToLower())
             {
                 case "tm":
-                    vSqlStr = "Insert into tmWinManage (tmnouser,tmwin,tmwinje,tmSysNo, tmDateNo, TmTypeId, tmno, tmnoMemo,   tmje, TmTypePl, TmTypeFs,  TmTypeFsD, TmTypeFsC, TmTypeFsB, TmTypeFsA,  IpAddress,validate,UserLevel,RateMoney,randomNo, UserId, ManageId, userDate,  CoNo ,PercentNumD,PercentNumC,PercentNumB,PercentNumA,ChipSupplement ) VALUES ( " +
-                    vtmnouser+",@tmwin,@tmwinje,"+vsysid+", "+vtmDateNo+",  '"+vTmTypeId+"',  '"+vtmno+"', '"+vtmnoMemo+"',"+vtmje+", "+vTmTypePl+", "+
-                    "@lTmTypeFs,  @lTmTypeFsD, @lTmTypeFsC, @lTmTypeFsB, @lTmTypeFsA,'"+vIpAddress+"' ,'"+vValidate+"' ,"+vUserLevel+" ,"+vRateMoney+" ,'"+
-                    vrandomNo+"' ,  '" + vUserId + "', '" + vAdminId + "',  '" + vuserDate + "', '" + vCoNo + "', '"+vPercentNumD+"', '" + vPercentNumC + "', '" + vPercentNumB + "', '" + vPercentNumA + "', '" + vChipSupplement + "')";
+                    vSqlStr = "Insert into tmWinManage (tmnouser,tmwin,tmwinje,tmSysNo, tmDateNo, TmTypeId, tmno, tmnoMemo,   tmje, TmTypePl, TmTypeFs,  TmTypeFsD, TmTypeFsC, TmTypeFsB, TmTypeFsA,  IpAddress,validate,UserLevel,RateMoney,randomNo, UserId, ManageId, userDate,  CoNo ,PercentNumD,PercentNumC,PercentNumB,PercentNumA,ChipSupplement ) VALUES (@tmnouser,@tmwin,@tmwinje,@tmSysNo,@tmDateNo,@TmTypeId,@tmno,@tmnoMemo,@tmje,@TmTypePl," +
+                    "@lTmTypeFs,  @lTmTypeFsD, @lTmTypeFsC, @lTmTypeFsB, @lTmTypeFsA,@IpAddress,@validate,@UserLevel,@RateMoney,@randomNo," +
+                    "@UserId,@ManageId,@userDate,@CoNo,@PercentNumD,@PercentNumC,@PercentNumB,@PercentNumA,@ChipSupplement)";
 
                     break;
                 case "d3":
-                    vSqlStr = "Insert into d3WinManage (tmnouser,tmwin,tmwinje,tmSysNo, tmDateNo, TmTypeId, tmno, tmnoMemo,   tmje, TmTypePl, TmTypeFs,  TmTypeFsD, TmTypeFsC, TmTypeFsB, TmTypeFsA,  IpAddress,validate,UserLevel,RateMoney,randomNo, UserId, ManageId, userDate,  CoNo ,PercentNumD,PercentNumC,PercentNumB,PercentNumA  ) VALUES ( " +
-                        vtmnouser + ",@tmwin,@tmwinje," + vsysid + ", " + vtmDateNo + ",  '" + vTmTypeId + "',  '" + vtmno + "', '" + vtmnoMemo + "'," + vtmje + ", " + vTmTypePl + ", " +
-                        "@lTmTypeFs,  @lTmTypeFsD, @lTmTypeFsC, @lTmTypeFsB, @lTmTypeFsA,'" + vIpAddress + "' ,'" + vValidate + "' ," + vUserLevel + " ," + vRateMoney + " ,'" +
-                        vrandomNo + "' ,  '" + vUserId + "', '" + vAdminId + "',  '" + vuserDate + "', '" + vCoNo + "', '" + vPercentNumD + "', '" + vPercentNumC + "', '" + vPercentNumB + "', '" + vPercentNumA + "')";
+                    vSqlStr = "Insert into d3WinManage (tmnouser,tmwin,tmwinje,tmSysNo, tmDateNo, TmTypeId, tmno, tmnoMemo,   tmje, TmTypePl, TmTypeFs,  TmTypeFsD, TmTypeFsC, TmTypeFsB, TmTypeFsA,  IpAddress,validate,UserLevel,RateMoney,randomNo, UserId, ManageId, userDate,  CoNo ,PercentNumD,PercentNumC,PercentNumB,PercentNumA  ) VALUES (@tmnouser,@tmwin,@tmwinje,@tmSysNo,@tmDateNo,@TmTypeId,@tmno,@tmnoMemo,@tmje,@TmTypePl," +
+                        "@lTmTypeFs,  @lTmTypeFsD, @lTmTypeFsC, @lTmTypeFsB, @lTmTypeFsA,@IpAddress,@validate,@UserLevel,@RateMoney,@randomNo," +
+                        "@UserId,@ManageId,@userDate,@CoNo,@PercentNumD,@PercentNumC,@PercentNumB,@PercentNumA)";
 
                     break;
                 case "p3":
-                    vSqlStr = "Insert into p3WinManage (tmnouser,tmwin,tmwinje,tmSysNo, tmDateNo, TmTypeId, tmno, tmnoMemo,   tmje, TmTypePl, TmTypeFs,  TmTypeFsD, TmTypeFsC, TmTypeFsB, TmTypeFsA,  IpAddress,validate,UserLevel,RateMoney,randomNo, UserId, ManageId, userDate,  CoNo ,PercentNumD,PercentNumC,PercentNumB,PercentNumA  ) VALUES ( " +
-                        vtmnouser + ",@tmwin,@tmwinje," + vsysid + ", " + vtmDateNo + ",  '" + vTmTypeId + "',  '" + vtmno + "', '" + vtmnoMemo + "'," + vtmje + ", " + vTmTypePl + ", " +
-                        "@lTmTypeFs,  @lTmTypeFsD, @lTmTypeFsC, @lTmTypeFsB, @lTmTypeFsA,'" + vIpAddress + "' ,'" + vValidate + "' ," + vUserLevel + " ," + vRateMoney + " ,'" +
-                        vrandomNo + "' ,  '" + vUserId + "', '" + vAdminId + "',  '" + vuserDate + "', '" + vCoNo + "', '" + vPercentNumD + "', '" + vPercentNumC + "', '" + vPercentNumB + "', '" + vPercentNumA + "')";
+                    vSqlStr = "Insert into p3WinManage (tmnouser,tmwin,tmwinje,tmSysNo, tmDateNo, TmTypeId, tmno, tmnoMemo,   tmje, TmTypePl, TmTypeFs,  TmTypeFsD, TmTypeFsC, TmTypeFsB, TmTypeFsA,  IpAddress,validate,UserLevel,RateMoney,randomNo, UserId, ManageId, userDate,  CoNo ,PercentNumD,PercentNumC,PercentNumB,PercentNumA  ) VALUES (@tmnouser,@tmwin,@tmwinje,@tmSysNo,@tmDateNo,@TmTypeId,@tmno,@tmnoMemo,@tmje,@TmTypePl," +
+                        "@lTmTypeFs,  @lTmTypeFsD, @lTmTypeFsC, @lTmTypeFsB, @lTmTypeFsA,@IpAddress,@validate,@UserLevel,@RateMoney,@randomNo," +
+                        "@UserId,@ManageId,@userDate,@CoNo,@PercentNumD,@PercentNumC,@PercentNumB,@PercentNumA)";
 
 
                         break;
@@ -892,10 +892,18 @@ public class ClsDataManage
                     break;
             }
          
+            vSqlCom.Parameters.Add("@tmnouser", OleDbType.Integer).Value = vtmnouser;
             vSqlCom.Parameters.Add(new OleDbParameter("@tmwin", OleDbType.TinyInt, 8));
             vSqlCom.Parameters["@tmwin"].Value = vChipType;
             vSqlCom.Parameters.Add(new OleDbParameter("@tmwinje", OleDbType.Double, 12));
             vSqlCom.Parameters["@tmwinje"].Value = vwinmoney.ToString();
+            vSqlCom.Parameters.Add("@tmSysNo", OleDbType.Integer).Value = vsysid;
+            vSqlCom.Parameters.Add("@tmDateNo", OleDbType.Integer).Value = vtmDateNo;
+            vSqlCom.Parameters.Add("@TmTypeId", OleDbType.VarChar).Value = vTmTypeId;
+            vSqlCom.Parameters.Add("@tmno", OleDbType.VarChar).Value = vtmno;
+            vSqlCom.Parameters.Add("@tmnoMemo", OleDbType.VarChar).Value = vtmnoMemo;
+            vSqlCom.Parameters.Add("@tmje", OleDbType.Double).Value = vtmje;
+            vSqlCom.Parameters.Add("@TmTypePl", OleDbType.Double).Value = vTmTypePl;
 
             OleDbParameter MyParameter = new OleDbParameter("@lTmTypeFs", OleDbType.Decimal);
             MyParameter.Value = vTmTypeFs;
@@ -912,6 +920,21 @@ public class ClsDataManage
             MyParameter = new OleDbParameter("@lTmTypeFsA", OleDbType.Decimal);
             MyParameter.Value = vTmTypeFsA;
             vSqlCom.Parameters.Add(MyParameter);
+            vSqlCom.Parameters.Add("@IpAddress", OleDbType.VarChar).Value = vIpAddress;
+            vSqlCom.Parameters.Add("@validate", OleDbType.VarChar).Value = vValidate;
+            vSqlCom.Parameters.Add("@UserLevel", OleDbType.Integer).Value = vUserLevel;
+            vSqlCom.Parameters.Add("@RateMoney", OleDbType.Double).Value = vRateMoney;
+            vSqlCom.Parameters.Add("@randomNo", OleDbType.VarChar).Value = vrandomNo;
+            vSqlCom.Parameters.Add("@UserId", OleDbType.VarChar).Value = vUserId;
+            vSqlCom.Parameters.Add("@ManageId", OleDbType.VarChar).Value = vAdminId;
+            vSqlCom.Parameters.Add("@userDate", OleDbType.VarChar).Value = vuserDate;
+            vSqlCom.Parameters.Add("@CoNo", OleDbType.VarChar).Value = vCoNo;
+            vSqlCom.Parameters.Add("@PercentNumD", OleDbType.VarChar).Value = vPercentNumD;
+            vSqlCom.Parameters.Add("@PercentNumC", OleDbType.VarChar).Value = vPercentNumC;
+            vSqlCom.Parameters.Add("@PercentNumB", OleDbType.VarChar).Value = vPercentNumB;
+            vSqlCom.Parameters.Add("@PercentNumA", OleDbType.VarChar).Value = vPercentNumA;
+            if (vGameType.ToLower() == "tm")
+                vSqlCom.Parameters.Add("@ChipSupplement", OleDbType.VarChar).Value = vChipSupplement;
 
             vSqlCom.Transaction = vmyTrans;
             vSqlCom.ExecuteNonQuery();
@@ -928,6 +951,19 @@ public class ClsDataManage
         }
     }
 
+
+    /// <summary>
+    /// 加入SQL命令參數: OleDb 依位置對應參數, 命令中每出現一個 vValues 的參數名稱就依序加入其值一次;
+    /// 分次呼叫時, 先加入的參數在命令中須排在後加入的參數之前
+    /// </summary>
+    private static void AddParameters(OleDbCommand vSqlCom, OleDbType vType, Hashtable vValues)
+    {
+        foreach (System.Text.RegularExpressions.Match vName in System.Text.RegularExpressions.Regex.Matches(vSqlCom.CommandText, @"@\w+"))
+        {
+            if (vValues.ContainsKey(vName.Value))
+                vSqlCom.Parameters.Add(vName.Value, vType).Value = vValues[vName.Value];
+        }
+    }
 
     /// <summary>
     ///  賠率設定-更新
@@ -962,70 +998,69 @@ public class ClsDataManage
             {
                 case "LA":
                     vSqlStr = "TmTypePl";
-                    vSqlSubStr = "TmTypePl ="+vSqlWhere+",TmTypePl_b ="+vSqlWhere+"+("+lPlBValue+"),TmTypePl_c ="+vSqlWhere+
-                        "+("+lPlCValue+"),TmTypePl_d ="+vSqlWhere+"+("+lPlDValue+"),TmTypePl_e ="+vSqlWhere+"+("+lPlEValue+"),TmTypePl_f ="
-                        + vSqlWhere + "+(" + lPlFValue + "),TmTypePl_g =" + vSqlWhere + "+(" + lPlGValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl,TmTypePl_b =@TmPl+(@PlB),TmTypePl_c =@TmPl+(@PlC),TmTypePl_d =@TmPl+(@PlD)," +
+                        "TmTypePl_e =@TmPl+(@PlE),TmTypePl_f =@TmPl+(@PlF),TmTypePl_g =@TmPl+(@PlG) ";
                     break;
                 case "LB":
                     vSqlStr = "TmTypePl_b";
-                    vSqlSubStr = "TmTypePl ="+vSqlWhere+"-("+lPlBValue+"),TmTypePl_b ="+vSqlWhere+"+("+lPlBValue+"-"+
-                       lPlBValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlBValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlBValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlBValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlBValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlBValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlB),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlB),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlB),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlB),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlB),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlB),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlB) ";
                     break;
                 case "LC":
                     vSqlStr = "TmTypePl_c";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlCValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlCValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlCValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlCValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlCValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlCValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlCValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlC),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlC),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlC),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlC),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlC),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlC),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlC) ";
                     break;
                 case "LD":
                     vSqlStr = "TmTypePl_d";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlDValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlDValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlDValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlDValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlDValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlDValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlDValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlD),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlD),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlD),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlD),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlD),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlD),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlD) ";
                     break;
 
                 case "LE":
                     vSqlStr = "TmTypePl_E";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlEValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlEValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlEValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlEValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlEValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlEValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlEValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlE),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlE),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlE),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlE),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlE),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlE),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlE) ";
                     break;
                 case "LF":
                     vSqlStr = "TmTypePl_F";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlFValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlFValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlFValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlFValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlFValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlFValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlFValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlF),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlF),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlF),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlF),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlF),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlF),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlF) ";
                     break;
                 case "LG":
                     vSqlStr = "TmTypePl_G";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlGValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlGValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlGValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlGValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlGValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlGValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlGValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlG),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlG),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlG),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlG),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlG),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlG),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlG) ";
                     break;
             }
                string vSqlCom="",vTmtypestop="0";
@@ -1046,25 +1081,28 @@ public class ClsDataManage
                switch (vTmPl.Substring(0, 1).ToUpper())
                {
                    case "A":
-                       vSqlCom = "update "+vTableName+" set TmTypeStop = 1,TmTypeStop_B = 1,TmTypeStop_C = 1,TmTypeStop_D = 1, TmTypeStop_E = 1,TmTypeStop_F = 1,TmTypeStop_G = 1  where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                       vSqlCom = "update "+vTableName+" set TmTypeStop = 1,TmTypeStop_B = 1,TmTypeStop_C = 1,TmTypeStop_D = 1, TmTypeStop_E = 1,TmTypeStop_F = 1,TmTypeStop_G = 1  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                        vTmtypestop = "1";
                         vTmPl = vTmPl.Substring(1);
                        break;
                    case "B":
-                       vSqlCom = "update "+vTableName+" set TmTypeStop = 0,TmTypeStop_B = 0,TmTypeStop_C = 0,TmTypeStop_D = 0, TmTypeStop_E = 0,TmTypeStop_F = 0,TmTypeStop_G = 0  where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                       vSqlCom = "update "+vTableName+" set TmTypeStop = 0,TmTypeStop_B = 0,TmTypeStop_C = 0,TmTypeStop_D = 0, TmTypeStop_E = 0,TmTypeStop_F = 0,TmTypeStop_G = 0  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                        vTmtypestop = "0";
                        vTmPl = vTmPl.Substring(1);
                        break;
                     default:
                        if (lPlAValue == "0")                   
-                         vSqlCom = "update "+vTableName+" set " + vSqlSubStr + " where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                         vSqlCom = "update "+vTableName+" set " + vSqlSubStr + " where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                        else
-                          vSqlCom = "update " + vTableName + " set " + vSqlStr + " =" + vSqlWhere + "  where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                          vSqlCom = "update " + vTableName + " set " + vSqlStr + " =@TmPl  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
 
                     break;
                }
 
                OleDbCommand vSqlCommand = new OleDbCommand(vSqlCom, myConnection);
+               AddParameters(vSqlCommand, OleDbType.Double, new Hashtable { { "@TmPl", vSqlWhere }, { "@PlB", lPlBValue }, { "@PlC", lPlCValue },
+                   { "@PlD", lPlDValue }, { "@PlE", lPlEValue }, { "@PlF", lPlFValue }, { "@PlG", lPlGValue } });
+               AddParameters(vSqlCommand, OleDbType.VarChar, new Hashtable { { "@TmCaption", vTmCaption }, { "@TmClassId", vTmClassId }, { "@CoNo", vCoNo } });
                vSqlCommand.ExecuteNonQuery();
                vTmTypeStop = vTmtypestop;
                return true;
@@ -1111,95 +1149,97 @@ public class ClsDataManage
             {
                 case "LA":
                     vSqlStr = "TmTypePl";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + ",TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "),TmTypePl_c =" + vSqlWhere +
-                        "+(" + lPlCValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "),TmTypePl_e =" + vSqlWhere + "+(" + lPlEValue + "),TmTypePl_f ="
-                        + vSqlWhere + "+(" + lPlFValue + "),TmTypePl_g =" + vSqlWhere + "+(" + lPlGValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl,TmTypePl_b =@TmPl+(@PlB),TmTypePl_c =@TmPl+(@PlC),TmTypePl_d =@TmPl+(@PlD)," +
+                        "TmTypePl_e =@TmPl+(@PlE),TmTypePl_f =@TmPl+(@PlF),TmTypePl_g =@TmPl+(@PlG) ";
                     break;
                 case "LB":
                     vSqlStr = "TmTypePl_b";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlBValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlBValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlBValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlBValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlBValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlBValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlBValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlB),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlB),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlB),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlB),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlB),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlB),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlB) ";
                     break;
                 case "LC":
                     vSqlStr = "TmTypePl_c";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlCValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlCValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlCValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlCValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlCValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlCValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlCValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlC),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlC),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlC),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlC),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlC),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlC),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlC) ";
                     break;
                 case "LD":
                     vSqlStr = "TmTypePl_d";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlDValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlDValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlDValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlDValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlDValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlDValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlDValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlD),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlD),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlD),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlD),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlD),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlD),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlD) ";
                     break;
 
                 case "LE":
                     vSqlStr = "TmTypePl_E";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlEValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlEValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlEValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlEValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlEValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlEValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlEValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlE),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlE),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlE),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlE),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlE),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlE),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlE) ";
                     break;
                 case "LF":
                     vSqlStr = "TmTypePl_F";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlFValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlFValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlFValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlFValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlFValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlFValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlFValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlF),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlF),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlF),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlF),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlF),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlF),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlF) ";
                     break;
                 case "LG":
                     vSqlStr = "TmTypePl_G";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlGValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlGValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlGValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlGValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlGValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlGValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlGValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlG),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlG),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlG),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlG),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlG),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlG),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlG) ";
                     break;
             }
             string vSqlCom="",vTmtypestop="0";
             switch (vTmPl.Substring(0, 1).ToUpper())
             {
                 case "A":
-                    vSqlCom = "update d3type set TmTypeStop = 1,TmTypeStop_B = 1,TmTypeStop_C = 1,TmTypeStop_D = 1, TmTypeStop_E = 1,TmTypeStop_F = 1,TmTypeStop_G = 1  where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                    vSqlCom = "update d3type set TmTypeStop = 1,TmTypeStop_B = 1,TmTypeStop_C = 1,TmTypeStop_D = 1, TmTypeStop_E = 1,TmTypeStop_F = 1,TmTypeStop_G = 1  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                     vTmtypestop = "1";
                     vTmPl = vTmPl.Substring(1);
                     break;
                 case "B":
-                    vSqlCom = "update d3type set TmTypeStop = 0,TmTypeStop_B = 0,TmTypeStop_C = 0,TmTypeStop_D = 0, TmTypeStop_E = 0,TmTypeStop_F = 0,TmTypeStop_G = 0  where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                    vSqlCom = "update d3type set TmTypeStop = 0,TmTypeStop_B = 0,TmTypeStop_C = 0,TmTypeStop_D = 0, TmTypeStop_E = 0,TmTypeStop_F = 0,TmTypeStop_G = 0  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                     vTmtypestop = "0";
                     vTmPl = vTmPl.Substring(1);
                     break;
                 default:
                     if (lPlAValue == "0")
-                        vSqlCom = "update d3type set " + vSqlSubStr + " where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                        vSqlCom = "update d3type set " + vSqlSubStr + " where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                     else
-                        vSqlCom = "update d3type set " + vSqlStr + " =" + vSqlWhere + "  where TmTypeCaption  = '" + vTmCaption + "' and tmClassId ='" + vTmClassId + "' and  cono ='" + vCoNo + "'";
+                        vSqlCom = "update d3type set " + vSqlStr + " =@TmPl  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
 
                     break;
             }
 
             OleDbCommand vSqlCommand = new OleDbCommand(vSqlCom, myConnection);
+            AddParameters(vSqlCommand, OleDbType.Double, new Hashtable { { "@TmPl", vSqlWhere }, { "@PlB", lPlBValue }, { "@PlC", lPlCValue },
+                { "@PlD", lPlDValue }, { "@PlE", lPlEValue }, { "@PlF", lPlFValue }, { "@PlG", lPlGValue } });
+            AddParameters(vSqlCommand, OleDbType.VarChar, new Hashtable { { "@TmCaption", vTmCaption }, { "@TmClassId", vTmClassId }, { "@CoNo", vCoNo } });
             vSqlCommand.ExecuteNonQuery();
             vTmTypeStop = vTmtypestop;
             return true;
@@ -1246,90 +1286,89 @@ public class ClsDataManage
             {
                 case "LA":
                     vSqlStr = "TmTypePl";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + ",TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "),TmTypePl_c =" + vSqlWhere +
-                        "+(" + lPlCValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "),TmTypePl_e =" + vSqlWhere + "+(" + lPlEValue + "),TmTypePl_f ="
-                        + vSqlWhere + "+(" + lPlFValue + "),TmTypePl_g =" + vSqlWhere + "+(" + lPlGValue + ") ";;
+                    vSqlSubStr = "TmTypePl =@TmPl,TmTypePl_b =@TmPl+(@PlB),TmTypePl_c =@TmPl+(@PlC),TmTypePl_d =@TmPl+(@PlD)," +
+                        "TmTypePl_e =@TmPl+(@PlE),TmTypePl_f =@TmPl+(@PlF),TmTypePl_g =@TmPl+(@PlG) ";;
                     break;
                 case "LB":
                     vSqlStr = "TmTypePl_b";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlBValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlBValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlBValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlBValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlBValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlBValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlBValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlB),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlB),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlB),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlB),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlB),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlB),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlB) ";
                     break;
                 case "LC":
                     vSqlStr = "TmTypePl_c";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlCValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlCValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlCValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlCValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlCValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlCValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlCValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlC),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlC),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlC),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlC),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlC),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlC),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlC) ";
                     break;
                 case "LD":
                     vSqlStr = "TmTypePl_d";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlDValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlDValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlDValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlDValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlDValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlDValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlDValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlD),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlD),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlD),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlD),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlD),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlD),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlD) ";
                     break;
 
                 case "LE":
                     vSqlStr = "TmTypePl_E";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlEValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlEValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlEValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlEValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlEValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlEValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlEValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlE),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlE),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlE),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlE),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlE),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlE),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlE) ";
                     break;
                 case "LF":
                     vSqlStr = "TmTypePl_F";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlFValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlFValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlFValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlFValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlFValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlFValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlFValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlF),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlF),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlF),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlF),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlF),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlF),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlF) ";
                     break;
                 case "LG":
                     vSqlStr = "TmTypePl_G";
-                    vSqlSubStr = "TmTypePl =" + vSqlWhere + "-(" + lPlGValue + "),TmTypePl_b =" + vSqlWhere + "+(" + lPlBValue + "-" +
-                       lPlGValue + "),TmTypePl_c =" + vSqlWhere + "+(" + lPlCValue + "-" +
-                       lPlGValue + "),TmTypePl_d =" + vSqlWhere + "+(" + lPlDValue + "-" +
-                       lPlGValue + "),TmTypePl_E =" + vSqlWhere + "+(" + lPlEValue + "-" +
-                       lPlGValue + "),TmTypePl_F =" + vSqlWhere + "+(" + lPlFValue + "-" +
-                       lPlGValue + "),TmTypePl_G =" + vSqlWhere + "+(" + lPlGValue + "-" +
-                       lPlGValue + ") ";
+                    vSqlSubStr = "TmTypePl =@TmPl-(@PlG),TmTypePl_b =@TmPl+(@PlB-" +
+                       "@PlG),TmTypePl_c =@TmPl+(@PlC-" +
+                       "@PlG),TmTypePl_d =@TmPl+(@PlD-" +
+                       "@PlG),TmTypePl_E =@TmPl+(@PlE-" +
+                       "@PlG),TmTypePl_F =@TmPl+(@PlF-" +
+                       "@PlG),TmTypePl_G =@TmPl+(@PlG-" +
+                       "@PlG) ";
                     break;
             }
             string vSqlCom="",vTmtypestop="0";
             switch (TmPl.Substring(0, 1).ToUpper())
             {
                 case "A":
-                    vSqlCom = "update p3type  set TmTypeStop = 1,TmTypeStop_B = 1,TmTypeStop_C = 1,TmTypeStop_D = 1, TmTypeStop_E = 1,TmTypeStop_F = 1,TmTypeStop_G = 1  where TmTypeCaption  = '" + TmCaption + "' and tmClassId ='" + tmClassId + "' and  cono ='" + vCoNo + "'";
+                    vSqlCom = "update p3type  set TmTypeStop = 1,TmTypeStop_B = 1,TmTypeStop_C = 1,TmTypeStop_D = 1, TmTypeStop_E = 1,TmTypeStop_F = 1,TmTypeStop_G = 1  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                     vTmtypestop = "1";
                     TmPl = TmPl.Substring(1);
                     break;
                 case "B":
-                    vSqlCom = "update p3type  set TmTypeStop = 0,TmTypeStop_B = 0,TmTypeStop_C = 0,TmTypeStop_D = 0, TmTypeStop_E = 0,TmTypeStop_F = 0,TmTypeStop_G = 0  where TmTypeCaption  = '" + TmCaption + "' and tmClassId ='" + tmClassId + "' and  cono ='" + vCoNo + "'";
+                    vSqlCom = "update p3type  set TmTypeStop = 0,TmTypeStop_B = 0,TmTypeStop_C = 0,TmTypeStop_D = 0, TmTypeStop_E = 0,TmTypeStop_F = 0,TmTypeStop_G = 0  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                     vTmtypestop = "0";
                     TmPl = TmPl.Substring(1);
                     break;
                 default:
                     if (lPlAValue == "0")
-                        vSqlCom = "update p3type  set " + vSqlSubStr + " where TmTypeCaption  = '" + TmCaption + "' and tmClassId ='" + tmClassId + "' and  cono ='" + vCoNo + "'";
+                        vSqlCom = "update p3type  set " + vSqlSubStr + " where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
                     else
-                        vSqlCom = "update p3type  set " + vSqlStr + " =" + vSqlWhere + "  where TmTypeCaption  = '" + TmCaption + "' and tmClassId ='" + tmClassId + "' and  cono ='" + vCoNo + "'";
+                        vSqlCom = "update p3type  set " + vSqlStr + " =@TmPl  where TmTypeCaption  = @TmCaption and tmClassId =@TmClassId and  cono =@CoNo";
 
                     break;
             }
@@ -1337,6 +1376,9 @@ public class ClsDataManage
             
 
             OleDbCommand vSqlCommand = new OleDbCommand(vSqlCom, myConnection);
+            AddParameters(vSqlCommand, OleDbType.Double, new Hashtable { { "@TmPl", vSqlWhere }, { "@PlB", lPlBValue }, { "@PlC", lPlCValue },
+                { "@PlD", lPlDValue }, { "@PlE", lPlEValue }, { "@PlF", lPlFValue }, { "@PlG", lPlGValue } });
+            AddParameters(vSqlCommand, OleDbType.VarChar, new Hashtable { { "@TmCaption", TmCaption }, { "@TmClassId", tmClassId }, { "@CoNo", vCoNo } });
             vSqlCommand.ExecuteNonQuery();
             vTmTypeStop = vTmtypestop;
             return true;
@@ -2124,6 +2166,7 @@ public class ClsDataManage
 
         ClsDataManage vDM_d = new ClsDataManage(mTimeZone);
         vDM_d.SetMyConnection = myConnection;
+        vDM_d.Transaction = vmyTrans;
         vDM_d.GetDataSet(vPage, out vDS_d, vSqlStr);
 
         int vWin = 0;
@@ -2141,7 +2184,7 @@ public class ClsDataManage
                  vDR_d["TmTypeName"].ToString(), vDR_d["TmTypeValue"].ToString(), vDR_d["TmTypeName"].ToString(), vDR_d["TmTypePl"].ToString(),
                  vDR_d["TmTypePla"].ToString(), vCoNo, vUserId, vClientIP_User, vUserLevel, vPercentNumD, vPercentNumC, vPercentNumB, vPercentNumA, vChipMon.ToString(),
                      vRandomNo.ToString(), vSysNowDt,"0");
-                vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:Ms");
+                vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:fff");
                 vRandomNo = vRandomNo + 1;
                 if (vChipAdd)
                 {
@@ -2244,7 +2287,7 @@ public class ClsDataManage
                          vDR_d["TmTypeName"].ToString(), vDR_d["TmTypeValue"].ToString(), vDR_d["TmTypeName"].ToString(), vDR_d["TmTypePl"].ToString(),
                          vDR_d["TmTypePla"].ToString(), vCoNo, vUserId, vClientIP_User, vUserLevel, vPercentNumD, vPercentNumC, vPercentNumB, vPercentNumA, vChipMon.ToString(),
                              vRandomNo.ToString(), vSysNowDt,"0");
-                        vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:Ms");
+                        vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:fff");
                         vRandomNo = vRandomNo + 1;
                         if (vChipAdd)
                         {
@@ -2328,7 +2371,7 @@ public class ClsDataManage
             int vWin = 0;
             int vChipMon = 0;
             SystemItemClsChipManage vSysChipObj = new SystemItemClsChipManage(vSysChipSpeed,vTimeZone);
-            vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:Ms");
+            vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:fff");
             for (int i_d = 0; i_d < vDS_d.Tables[0].Rows.Count; i_d++)
             {
                 System.Data.DataRow vDR_d = vDS_d.Tables[0].Rows[i_d];
@@ -2429,7 +2472,7 @@ public class ClsDataManage
                              vDR_d["TmTypeName"].ToString(), vChipMonChar, vDR_d["TmTypeName"].ToString() + "(" + vChipMonChar + ")", vDR_d["TmTypePl"].ToString(),
                              vDR_d["TmTypePla"].ToString(), vCoNo, vUserId, vClientIP_User, vUserLevel, vPercentNumD, vPercentNumC, vPercentNumB, vPercentNumA, vChipMon.ToString(),
                                  vRandomNo.ToString(), vSysNowDt,"0");
-                            vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:Ms");
+                            vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:fff");
                             vRandomNo = vRandomNo + 1;
                             if (vChipAdd)
                             {
@@ -2528,7 +2571,7 @@ public class ClsDataManage
                      vDR_d["TmTypeName"].ToString(), vChipMonChar, vDR_d["TmTypeName"].ToString() + "(" + vChipMonChar + ")", (decimal.Parse(vDR_d["TmTypePl"].ToString()) / vChipLen).ToString(),
                      vDR_d["TmTypePla"].ToString(), vCoNo, vUserId, vClientIP_User, vUserLevel, vPercentNumD, vPercentNumC, vPercentNumB, vPercentNumA, vChipMon.ToString(),
                          vRandomNo.ToString(), vSysNowDt,"0");
-                    vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:Ms");
+                    vSysNowDt = ClsGetNow.GetNowTimeZone(vTimeZone).ToString("yyyy-MM-dd HH:mm:ss:fff");
                     vRandomNo = vRandomNo + 1;
                     if (vChipAdd)
                     {
@@ -2751,22 +2794,25 @@ public class ClsDataManage
             switch (vGameType.ToUpper())
             {
                 case "TM":
-                    vSqlStr = "SELECT  MaxWinMoney,  AutoSupplement, AutoTypeSupplement,  AutoParamSupplementA   FROM TmClass where AdminId = '" + vAdminId + "' and TmClassId = '" + vTmClassId + "' and  cono ='" + vCoNo + "'  Order by showid,TmClassId ";
+                    vSqlStr = "SELECT  MaxWinMoney,  AutoSupplement, AutoTypeSupplement,  AutoParamSupplementA   FROM TmClass where AdminId = @AdminId and TmClassId = @TmClassId and  cono =@CoNo  Order by showid,TmClassId ";
 
                     break;
                 case "D3":
-                    vSqlStr = "SELECT  MaxWinMoney,  AutoSupplement, AutoTypeSupplement,  AutoParamSupplementA   FROM D3Class where AdminId = '" + vAdminId + "' and TmClassId = '" + vTmClassId + "' and  cono ='" + vCoNo + "'  Order by showid,TmClassId ";
+                    vSqlStr = "SELECT  MaxWinMoney,  AutoSupplement, AutoTypeSupplement,  AutoParamSupplementA   FROM D3Class where AdminId = @AdminId and TmClassId = @TmClassId and  cono =@CoNo  Order by showid,TmClassId ";
 
                     break;
                 case "P3":
-                    vSqlStr = "SELECT  MaxWinMoney,  AutoSupplement, AutoTypeSupplement,  AutoParamSupplementA   FROM P3Class where AdminId = '" + vAdminId + "' and TmClassId = '" + vTmClassId + "' and  cono ='" + vCoNo + "'  Order by showid,TmClassId ";
+                    vSqlStr = "SELECT  MaxWinMoney,  AutoSupplement, AutoTypeSupplement,  AutoParamSupplementA   FROM P3Class where AdminId = @AdminId and TmClassId = @TmClassId and  cono =@CoNo  Order by showid,TmClassId ";
 
                     break;
             }
 
             System.Data.DataSet vDS_d = new System.Data.DataSet();
 
-            GetDataSet(vPage, out vDS_d, vSqlStr);
+            OleDbDataAdapter vDA = new OleDbDataAdapter(vSqlStr, myConnection);
+            vDA.SelectCommand.Transaction = mMyTrans;
+            AddParameters(vDA.SelectCommand, OleDbType.VarChar, new Hashtable { { "@AdminId", vAdminId }, { "@TmClassId", vTmClassId }, { "@CoNo", vCoNo } });
+            vDA.Fill(vDS_d);
 
             for (int i_d = 0; i_d < vDS_d.Tables[0].Rows.Count; i_d++)
             {
@@ -2813,20 +2859,24 @@ public class ClsDataManage
             switch (vGameType.ToUpper())
             {
                 case "TM":
-                    vSqlStr = "update TmClass  set MaxWinMoney ="+vMaxWinMoney+"  where AdminId = '" + vAdminId + "' and TmClassId = '" + vTmClassId + "' and  cono ='" + vCoNo + "' ";
+                    vSqlStr = "update TmClass  set MaxWinMoney =@MaxWinMoney  where AdminId = @AdminId and TmClassId = @TmClassId and  cono =@CoNo ";
 
                     break;
                 case "D3":
-                    vSqlStr = "update D3Class  set MaxWinMoney =" + vMaxWinMoney + "  where AdminId = '" + vAdminId + "' and TmClassId = '" + vTmClassId + "' and  cono ='" + vCoNo + "' ";
+                    vSqlStr = "update D3Class  set MaxWinMoney =@MaxWinMoney  where AdminId = @AdminId and TmClassId = @TmClassId and  cono =@CoNo ";
 
                     break;
                 case "P3":
-                    vSqlStr = "update P3Class  set MaxWinMoney =" + vMaxWinMoney + "  where AdminId = '" + vAdminId + "' and TmClassId = '" + vTmClassId + "' and  cono ='" + vCoNo + "' ";
+                    vSqlStr = "update P3Class  set MaxWinMoney =@MaxWinMoney  where AdminId = @AdminId and TmClassId = @TmClassId and  cono =@CoNo ";
 
                     break;
             }
 
-            int vUpdateVar = ExecuteDataUpdate(vSqlStr);
+            OleDbCommand vSqlCom = new OleDbCommand(vSqlStr, myConnection);
+            vSqlCom.Transaction = mMyTrans;
+            AddParameters(vSqlCom, OleDbType.Double, new Hashtable { { "@MaxWinMoney", vMaxWinMoney } });
+            AddParameters(vSqlCom, OleDbType.VarChar, new Hashtable { { "@AdminId", vAdminId }, { "@TmClassId", vTmClassId }, { "@CoNo", vCoNo } });
+            int vUpdateVar = vSqlCom.ExecuteNonQuery();
             if (vUpdateVar != 0)
                 return true;
             else

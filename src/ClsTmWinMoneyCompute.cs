@@ -36,10 +36,9 @@ public class ClsTmWinMoneyCompute
     private string mAdminId;//管理员ID
     private string mGameType;//游戏类型
     /// <summary>
-    /// Static, so setting TimeZone on one instance changes it for every instance in the process,
-    /// including ones already in use.
+    /// 时区, 每个实例各自的设定
     /// </summary>
-    private static string mTimeZone = "+8";
+    private string mTimeZone = "+8";
     public string GameType
     {
         get { return mGameType; }
@@ -869,9 +868,9 @@ public class ClsTmWinMoneyCompute
         oSelectCmd.Parameters["@ManageOver"].Value = 1;
         oSelectCmd.Parameters.Add("@ManageId", OleDbType.VarChar, 20);
         oSelectCmd.Parameters["@ManageId"].Value = vAdminId;
-        oSelectCmd.Parameters.Add("@ManageDate", OleDbType.DBDate);
-        // The time is formatted as a string and converted by the provider to DBDate. The value
-        // depends on the static TimeZone shared by all instances.
+        oSelectCmd.Parameters.Add("@ManageDate", OleDbType.Date);
+        // The time is formatted as a string and converted by the provider to a date with its time,
+        // in this instance's TimeZone.
         oSelectCmd.Parameters["@ManageDate"].Value = ClsGetNow.GetNowTimeZone(mTimeZone).ToString("yyyy-MM-dd HH:mm:ss");
         oSelectCmd.Parameters.Add("@lcono", OleDbType.VarChar, 50);
         oSelectCmd.Parameters["@lcono"].Value = vCoNo;

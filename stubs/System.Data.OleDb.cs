@@ -13,7 +13,7 @@ namespace System.Data.OleDb
     public enum OleDbType
     {
         Boolean,
-        DBDate,
+        Date,
         Decimal,
         Double,
         Integer,
@@ -32,6 +32,8 @@ namespace System.Data.OleDb
     public class OleDbConnection : IDisposable
     {
         internal SqliteConnection Inner;
+        /// <summary>The last transaction begun; while it is pending, every command must carry it.</summary>
+        internal OleDbTransaction Pending;
 
         static OleDbConnection()
         {
@@ -83,7 +85,8 @@ namespace System.Data.OleDb
         public OleDbTransaction BeginTransaction(IsolationLevel vIsolationLevel)
         {
             // SQLite has one level: a transaction sees its own uncommitted writes.
-            return new OleDbTransaction(Inner.BeginTransaction());
+            Pending = new OleDbTransaction(Inner.BeginTransaction());
+            return Pending;
         }
 
         public void Close()
@@ -189,6 +192,12 @@ namespace System.Data.OleDb
         /// <summary>The SQLite command: placeholders bound in the order the parameters were added.</summary>
         internal SqliteCommand ToSqlite()
         {
+            OleDbTransaction vPending = Connection.Pending;
+            if (vPending != null && vPending.Inner.Connection != null && Transaction != vPending)
+            {
+                // As OleDb: a connection in a pending local transaction runs only commands that carry it.
+                throw new InvalidOperationException("The command requires the transaction when its connection is in a pending local transaction.");
+            }
             SqliteCommand vCommand = new SqliteCommand(JetToSqlite.Translate(CommandText), Connection.Inner);
             if (Transaction != null && Transaction.Inner.Connection != null)
             {

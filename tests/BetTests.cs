@@ -52,6 +52,9 @@ public class BetTests
         Assert.Equal("a01/1", vDataManage.ExecuteData_Scalar("SELECT ManageId || '/' || ManageDelete FROM D3Win"));
         Assert.Equal("200", vDataManage.ExecuteData_Scalar("SELECT xyndyy FROM SystemUsers"));
         Assert.Equal("0", vDataManage.ExecuteData_Scalar("SELECT tmje FROM v_d3class_user WHERE TmClassId = '01'"));
+        // Deleted twice: the stake is given back once.
+        Assert.False(vDataManage.chip_delete("C01", "a01", "1", "5"));
+        Assert.Equal("200", vDataManage.ExecuteData_Scalar("SELECT xyndyy FROM SystemUsers"));
         Assert.False(vDataManage.chip_delete("C01", "a01", "0", "5"));
         vDataManage.Unload();
     }

@@ -98,6 +98,11 @@ public class DataManageTests
         TestPage vPage = new TestPage();
         Assert.Equal(1, vDataManage.ExecuteDataInsert("INSERT INTO T_SystemSession VALUES ('k1', 'Userid')"));
         Assert.Equal(1, vDataManage.ExecuteDataUpdate(vPage, "UPDATE T_SystemSession SET SessionName = 'Adminid'"));
+        // A transaction begun on the connection and handed in: the update runs in it.
+        var vTrans = vDataManage.SetMyConnection.BeginTransaction(IsolationLevel.ReadCommitted);
+        Assert.Equal(1, vDataManage.ExecuteDataUpdate(vPage, "DELETE FROM T_SystemSession", vTrans));
+        vTrans.Rollback();
+        Assert.Equal("1", vDataManage.ExecuteData_Scalar("SELECT count(1) FROM T_SystemSession"));
         vDataManage.TransactionBegin();
         Assert.Equal(1, vDataManage.ExecuteDataUpdate(vPage, "DELETE FROM T_SystemSession", vDataManage.Transaction));
         vDataManage.TransactionCommit();

@@ -13,12 +13,15 @@ public class OddsTests
     [Fact]
     public void Setup_SetsOddsOfEveryLevel_StopsAndReopens()
     {
-        ClsDataManage vDataManage = TestSupport.NewDataManage("plsetup");
+        ClsDataManage vDataManage = TestSupport.NewDataManage("plsetup", "UPDATE TmType SET TmTypeCaption = 'o''k' WHERE TmTypeCaption = 't02b';");
         string vStop;
         // Level a at 2, the others set apart from it.
         Assert.True(vDataManage.Ot_PlSetup_Update("C01", "0", "TM", "02", "t02a", "LA", "2", "0", "-0.1", "-0.2", "0", "0", "0", "-0.5", out vStop));
         Assert.Equal("2/1.9/1.8/1.5/00", Odds(vDataManage, "TmType", "t02a"));
-        Assert.Equal("1.95/1.95/1.95/1.95/00", Odds(vDataManage, "TmType", "t02b"));
+        Assert.Equal("1.95/1.95/1.95/1.95/00", Odds(vDataManage, "TmType", "o''k"));
+        // A caption that holds an apostrophe.
+        Assert.True(vDataManage.Ot_PlSetup_Update("C01", "0", "TM", "02", "o'k", "LB", "1.8", "0", "-0.1", "0", "0", "0", "0", "0", out vStop));
+        Assert.Equal("1.9/1.8/1.9/1.9/00", Odds(vDataManage, "TmType", "o''k"));
         // Level c at 1.7, the others kept apart from it as given.
         Assert.True(vDataManage.D3_PlSetup_Update("C01", "0", "11", "c11a", "LC", "1.7", "0", "-0.1", "-0.2", "0", "0", "0", "-0.5", out vStop));
         Assert.Equal("1.9/1.8/1.7/1.4/00", Odds(vDataManage, "D3Type", "c11a"));

@@ -40,6 +40,11 @@ public class SessionTests
         vDataManage.GetData_ChipSupplementSetup(vPage, "C01", "a01", "04", "D3", out vMaxWin, out vAuto, out vAutoType, out vParamA);
         Assert.Equal("0 0", vMaxWin + " " + vAuto);
         Assert.False(vDataManage.UpdateData_ChipSupplementSetup(vPage, "C01", "nobody", "04", "TM", "5000"));
+        // A manager whose id holds an apostrophe.
+        vDataManage.ExecuteDataInsert("INSERT INTO TmClass (CoNo, AdminId, TmClassId) VALUES ('C01', 'o''neil', '04')");
+        Assert.True(vDataManage.UpdateData_ChipSupplementSetup(vPage, "C01", "o'neil", "04", "TM", "800"));
+        Assert.True(vDataManage.GetData_ChipSupplementSetup(vPage, "C01", "o'neil", "04", "TM", out vMaxWin, out vAuto, out vAutoType, out vParamA));
+        Assert.Equal("800", vMaxWin);
         vDataManage.Unload();
     }
 

@@ -48,8 +48,10 @@ public class SettleTests
             : Bet(vGame, 4) + Bet(vGame, 5) + Bet(vGame, 8) + Bet(vGame, 1) + Bet(vGame, 6);
         // Then a tie for bet 3: D3 百十和大 at a+b = 9; Tm 特码大 with 49 drawn. Bet 2 is deleted.
         string vTie = vGame == "Tm" ? "UPDATE TmNoWin SET TmZm = '49';" : "UPDATE " + vGame + "NoWin SET TmZmb = '5';";
-        ClsDataManage vDataManage = Settle("settle-" + vGame, vGame, vDraw, vBets + "UPDATE " + vGame + "Win SET ManageDelete = 1 WHERE SysId = 2;");
+        // Bet 1's memo holds an apostrophe.
+        ClsDataManage vDataManage = Settle("settle-" + vGame, vGame, vDraw, vBets + "UPDATE " + vGame + "Win SET ManageDelete = 1 WHERE SysId = 2; UPDATE " + vGame + "Win SET tmnoMemo = 'Lee''s pick' WHERE SysId = 1;");
         Assert.Equal(vGame == "Tm" ? "1:2:3900 3:1:-99 4:2:180 5:2:195" : "1:2:89900 3:1:-99 4:2:5900 5:2:195", Payouts(vDataManage, vGame));
+        Assert.Equal("Lee's pick", vDataManage.ExecuteData_Scalar("SELECT tmnoMemo FROM " + vGame + "WinManage WHERE tmSysNo = 1"));
         Assert.Equal("1/a01/4", vDataManage.ExecuteData_Scalar("SELECT ManageOver || '/' || ManageId || '/' || count(1) FROM " + vGame + "Win WHERE ManageDelete = 0 GROUP BY ManageOver"));
         Assert.Equal("2", vDataManage.ExecuteData_Scalar("SELECT WinState FROM " + vGame + "NoWin"));
 
