@@ -19,10 +19,9 @@ public class ClsGetNow
 
 
     /// <summary>
-    /// Static, so setting TimeZone on one instance changes it for every instance and for later
-    /// parameterless constructors.
+    /// 时区, 每个实例各自的设定
     /// </summary>
-    private static string mTimeZone = "+8"; 
+    private string mTimeZone = "+8"; 
     public string TimeZone
     {
         get { return mTimeZone; }

@@ -36,6 +36,9 @@ public class Global : System.Web.HttpApplication
     //游戏机台
     public string[,] mCoNoInfo;
 
+    //定时工作一次只执行一个
+    private readonly object mTimerLock = new object();
+
     public Global()
     {
         InitializeComponent();
@@ -127,7 +130,7 @@ public class Global : System.Web.HttpApplication
             //定时启动
             vTimerCallback = new System.Threading.TimerCallback(ExecuteTask);
             // First tick after 30 seconds, then every 60 seconds. The callback runs on a
-            // thread-pool thread and ticks can overlap if one run takes longer than a minute.
+            // thread-pool thread; a tick that comes while the last one still runs waits for it.
             mTimerThreading = new System.Threading.Timer(vTimerCallback, null, 30000, 60000);
         }
     }
@@ -201,6 +204,7 @@ public class Global : System.Web.HttpApplication
     protected void ExecuteTask(Object Msg)
     {
 
+        Monitor.Enter(mTimerLock);
         try
         {
             string[] mString = new string[3];
@@ -252,34 +256,42 @@ public class Global : System.Web.HttpApplication
             vSystemItemClass.SqlConn = Application["MySqlConn"].ToString();
 
             vSystemItemClass.load();
-
-            //系统选择Tm3DP3开奖
-            string SysTm3DP3 = Application["SysTm3DP3"].ToString();
-            // SysTm3DP3 needs at least three characters; each position switches Tm, D3 or P3 on
-            // for all tables, and the table's own flag must also be "1".
-            for (int SivPos = 0; SivPos < mCoNoInfo.GetLength(0); SivPos++)
+            try
             {
-                if (SysTm3DP3.Substring(0, 1) == "1" && mCoNoInfo[SivPos, 1] == "1")
+                //系统选择Tm3DP3开奖
+                string SysTm3DP3 = Application["SysTm3DP3"].ToString();
+                // SysTm3DP3 needs at least three characters; each position switches Tm, D3 or P3 on
+                // for all tables, and the table's own flag must also be "1".
+                for (int SivPos = 0; SivPos < mCoNoInfo.GetLength(0); SivPos++)
                 {
-                    vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "Tm", mCoNoInfo[SivPos, 1]);
-                }
-                if (SysTm3DP3.Substring(1, 1) == "1" && mCoNoInfo[SivPos, 2] == "1")
-                {
-                    vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "D3", mCoNoInfo[SivPos, 2]);
-                }
-                if (SysTm3DP3.Substring(2, 1) == "1" && mCoNoInfo[SivPos, 3] == "1")
-                {
-                    vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "P3", mCoNoInfo[SivPos, 3]);
+                    if (SysTm3DP3.Substring(0, 1) == "1" && mCoNoInfo[SivPos, 1] == "1")
+                    {
+                        vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "Tm", mCoNoInfo[SivPos, 1]);
+                    }
+                    if (SysTm3DP3.Substring(1, 1) == "1" && mCoNoInfo[SivPos, 2] == "1")
+                    {
+                        vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "D3", mCoNoInfo[SivPos, 2]);
+                    }
+                    if (SysTm3DP3.Substring(2, 1) == "1" && mCoNoInfo[SivPos, 3] == "1")
+                    {
+                        vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "P3", mCoNoInfo[SivPos, 3]);
+                    }
                 }
             }
-
-            vSystemItemClass.Unload();
+            finally
+            {
+                vSystemItemClass.Unload();
+            }
 
         }
         catch (Exception)
         {
             // Any failure in a tick is only logged; the timer keeps firing.
             SystemLog.EventLogAdd(Application["MyDataPath"].ToString(), Application["TimeZone"].ToString(), "定时错误");
+        }
+        finally
+        {
+            Monitor.Exit(mTimerLock);
         }
     }
 

@@ -7,16 +7,14 @@ public class SystemItemClsChipManage
 {
 
     /// <summary>
-    /// This field is static, so a time zone passed to any constructor changes it for every instance
-    /// created afterwards.
+    /// 時區, 每個物件各自的設定
     /// </summary>
-    public static string mTimeZone = "+8";
+    public string mTimeZone = "+8";
     /// <summary>
-    /// Field initializers run before the constructor body, so this instance's time uses the
-    /// previous mTimeZone, not the vTimeZone handed to its own constructor. The value is taken
-    /// once, and every bet inserted through one instance gets the same userDate and ManageDate.
+    /// The time in this instance's time zone, taken once when it is built, so every bet inserted
+    /// through one instance gets the same userDate and ManageDate.
     /// </summary>
-    private DateTime mNowDateTime = ClsGetNow.GetNowTimeZone(mTimeZone);
+    private DateTime mNowDateTime;
 
     /// <summary>
     /// Connection  mySqlConnection
@@ -70,23 +68,23 @@ public class SystemItemClsChipManage
         myConnection.Dispose();
     }
     /// <summary>
-    /// This is static and shared by all instances, so the last constructor given a speed sets the
-    /// pause for every caller. Empty means no pause.
+    /// The pause after each bet of this instance. Empty means no pause.
     /// </summary>
-    private static string mSysChipSpeed = "";
+    private string mSysChipSpeed = "";
     public SystemItemClsChipManage(string vSysChipSpeed, string vTimeZone)
     {
         mSysChipSpeed = vSysChipSpeed;
-        // This changes the time zone only for instances built later; see the mNowDateTime
-        // initializer.
         mTimeZone = vTimeZone;
+        mNowDateTime = ClsGetNow.GetNowTimeZone(mTimeZone);
     }
     public SystemItemClsChipManage(string vSysChipSpeed)
     {
         mSysChipSpeed = vSysChipSpeed;
+        mNowDateTime = ClsGetNow.GetNowTimeZone(mTimeZone);
     }
     public SystemItemClsChipManage()
     {
+        mNowDateTime = ClsGetNow.GetNowTimeZone(mTimeZone);
     }
     /// <summary>
     /// 現在時間(會考慮TIMEZONE)
@@ -148,7 +146,7 @@ public class SystemItemClsChipManage
         try
         {
             // An empty bet value returns false without touching the database. A null value passes
-            // this check, and AddParameter then stores it as an empty string.
+            // this check, and is then stored as an empty string.
             if (vTmTypeValue != "")
             {
 
@@ -166,8 +164,7 @@ public class SystemItemClsChipManage
                 AddParameter(myOleDbCommand, "@TmNoValue", vTmTypeValue);
                 //下注號碼訊息以參數傳入
                 myOleDbCommand.Parameters.Add(new OleDbParameter("@tmnoMemo", OleDbType.VarChar));
-                // Unlike AddParameter, a null memo is not turned into an empty string here.
-                myOleDbCommand.Parameters["@tmnoMemo"].Value = vtmnoMemo;
+                myOleDbCommand.Parameters["@tmnoMemo"].Value = (object)vtmnoMemo ?? "";
                 AddParameter(myOleDbCommand, "@tmje", vTmje);
                 AddParameter(myOleDbCommand, "@TmTypePl", vTmTypePl);
                 AddParameter(myOleDbCommand, "@TmTypePla", vTmTypePla);
@@ -400,7 +397,7 @@ public class SystemItemClsChipManage
                 string iSqlcomm = "";
 
                 // The match is case-sensitive, so only "TM", "D3" and "P3" choose a table. Any
-                // other value leaves the command text empty and inserts nothing.
+                // other value inserts nothing and returns false.
                 switch (vGameType)
                 {
                     case "TM":
@@ -417,6 +414,8 @@ public class SystemItemClsChipManage
                         iSqlcomm = "Insert Into p3win (ChipType,tmDateNo, TmTypeId, tmnouser, tmno,TmNoValue , tmnoMemo, tmje, TmTypePl, TmTypePla,cono, UserId,IpAddress,UserLevel,PercentNumD,PercentNumC,PercentNumB,PercentNumA,RandomNo,Validate,RateMoney,userDate,ManageDate  ) VALUES (2,@tmDateNo ,@TmTypeId ,@tmnouser ,@tmno ,@TmNoValue ,@tmnoMemo ,@tmje ,@TmTypePl ,@TmTypePla ,@cono ,@UserId ,@IpAddress ,@UserLevel ,@PercentNumD ,@PercentNumC ,@PercentNumB ,@PercentNumA ,@RandomNo ,@Validate ,1,'" + mNowDateTime.ToString("yyyy-MM-dd HH:mm:ss") + "','" + mNowDateTime.ToString("yyyy-MM-dd HH:mm:ss") + "')";
                         break;
 
+                    default:
+                        return false;
                 }
                 // Every branch uses the same first nineteen placeholders in the same order, which
                 // is why one shared list of Add calls below serves all three tables.

@@ -38,6 +38,11 @@ public class BetTests
         Assert.Equal("N1/P1/1", vDataManage.ExecuteData_Scalar("SELECT ChipNo || '/' || PrintNo || '/' || RateMoney FROM tmWin WHERE TmTypeId = 1"));
         Assert.Equal("1,2026001,1,11,和值11,50,60,m01,-", Rows(vDataManage, "D3Win"));
         Assert.Equal("2,2026001,2,4,一字4,20,3.5,m01,-|2,2026001,1,11,和值11,40,60,m01,-", Rows(vDataManage, "P3Win"));
+
+        // Each instance stamps its bets in its own time zone.
+        Assert.True(new SystemItemClsChipManage("", "-5").ChipD3_Add(vConnection, null, "0", "01", "2026001", "1", "和值11", "11", "和值11", "60", "0", "C01", "m01", "127.0.0.1", "4", "0", "0", "0", "0", "50", "12", "v6"));
+        System.DateTime vStamp = System.DateTime.Parse(vDataManage.ExecuteData_Scalar("SELECT userDate FROM D3Win WHERE RandomNo = '12'"));
+        Assert.InRange((ClsGetNow.GetNowTimeZone("-5") - vStamp).TotalSeconds, 0, 60);
         vDataManage.Unload();
     }
 

@@ -91,6 +91,8 @@ public class UtilityTests
         Assert.Throws<FormatException>(() => ClsGetNow.GetNowTimeZone("5.5"));
 
         ClsGetNow vNow = new ClsGetNow("+8");
+        // Another instance in another zone leaves the first one's elapsed time as it is.
+        new ClsGetNow("-5");
         Thread.Sleep(200);
         Assert.InRange(vNow.GetUseingTimeMs(), 150, 5000);
 
