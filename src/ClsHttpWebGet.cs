@@ -106,9 +106,8 @@ public class ClsHttpWebGet
             myReqquest.Timeout = mTimeout;
 
             // Set values for the request back
-            ASCIIEncoding encoding = new ASCIIEncoding();
-            // ASCII encoding turns any non-ASCII character into '?', though the content type says
-            // utf-8.
+            // UTF-8, as the content type says.
+            UTF8Encoding encoding = new UTF8Encoding();
             byte[] postData = encoding.GetBytes(vPostText);
 
             myReqquest.ContentType = "text/html;charset=utf-8";
@@ -233,7 +232,10 @@ public class ClsHttpWebGet
     /// <param name="vErrorInfo"></param>
     public void ReadCallbackError(string vErrorInfo)
     {
-        // Throws NullReferenceException when no error callback was given.
-        myRequestErrorBack(vErrorInfo);
+        // Nothing to call when no error callback was given.
+        if (myRequestErrorBack != null)
+        {
+            myRequestErrorBack(vErrorInfo);
+        }
     }
 }

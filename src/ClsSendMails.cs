@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Mail;
 using System.ComponentModel;
 using System.Text;
+using System.Web;
 
 /// <summary>
 /// 发送电子邮件
@@ -62,10 +63,11 @@ public class ClsSendMails
             }
             else
             {
-                object userState = "test message1";
+                // The site's application state goes with the send, so that a failure can be logged.
+                object userState = HttpContext.Current == null ? null : HttpContext.Current.Application;
                 sender.SendCompleted += new SendCompletedEventHandler(SendCompletedCallback);
-                // True only means the send was started; errors are reported to the callback, not
-                // to the caller. A second SendAsync on the same client before completion throws.
+                // True only means the send was started; errors are reported to the callback, which
+                // logs them. A second SendAsync on the same client before completion throws.
                 sender.SendAsync(mail, userState);
             }
                        
@@ -119,7 +121,7 @@ public class ClsSendMails
             else
             {
                 // This user state is handed unchanged to SendCompletedCallback.
-                object userState = "test message1";
+                object userState = HttpContext.Current == null ? null : HttpContext.Current.Application;
                 sender.SendCompleted += new SendCompletedEventHandler(SendCompletedCallback);
                 sender.SendAsync(msg, userState);
             }
@@ -141,16 +143,17 @@ public class ClsSendMails
     /// </summary>
     public static void SendCompletedCallback(object sender, AsyncCompletedEventArgs e)
     {
-        // The user state is always a string here, because both overloads pass a string.
-        string token = (string)e.UserState;
+        // The site's application state, when the send came from a request.
+        HttpApplicationState vApplication = e.UserState as HttpApplicationState;
 
-        // Cancellation and errors are received here, but nothing is done with them.
         if (e.Cancelled)
         {
             
         }
-        if (e.Error != null)
+        //发送失败写入错误日志
+        if (e.Error != null && vApplication != null)
         {
+            SystemLog.ErrorLogAdd(vApplication["MyDataPath"].ToString(), vApplication["TimeZone"].ToString(), "Error:SendMails-" + e.Error.Message);
         }
     }
 }

@@ -50,14 +50,10 @@ public class ClsXmlRead
         {
             return "";
         }
-        if (xnl.Item(0).ChildNodes.Count == 0)
-        {
-            return "";
-        }
-        XmlElement vTNode = null;
-        // Declared as XmlElement, so a text or comment node in the list makes the cast throw. A
-        // later match overwrites an earlier one, so the last matching element wins.
-        foreach (XmlElement node in vNodeList)
+        XmlNode vTNode = null;
+        // Every node of the list is looked at, text and comments included. A later match
+        // overwrites an earlier one, so the last matching element wins.
+        foreach (XmlNode node in vNodeList)
         {
             // Only the node name is lower-cased, so vNodeName must be passed in lower case or it
             // never matches.
@@ -70,17 +66,12 @@ public class ClsXmlRead
 
         if (vTmp != "")
         {
-            return vTNode.InnerXml.ToLower();
+            return vTNode.InnerXml;
         }
-        if (xnl.Item(0).ChildNodes.Count == 0)
+        foreach (XmlNode node in vNodeList)
         {
-            Console.WriteLine(xnl.Item(0).Name);
-            return "";
-        }
-        else
-        {
-            // Recursion descends only into the first child's children, never into its siblings.
-            vTmp = GetNodeValue(xnl.Item(0).ChildNodes, vNodeName);
+            // Recursion descends into the children of each node in turn.
+            vTmp = GetNodeValue(node.ChildNodes, vNodeName);
             if (vTmp != "")
             {
                 return vTmp;

@@ -14,14 +14,13 @@ public class ClsXmlWrite
 	}
 
 	/// <summary>
-	/// Appends to any existing file, so repeated exports add another root element after the first
-	/// and the file is no longer a single XML document.
+	/// Overwrites the file each time; the schema is left out.
 	/// </summary>
 	public void ExportDTToXml(DataTable vDataTable, string vFilename)
 	{
 		try
 		{
-			FileStream vFStream = new FileStream(vFilename, FileMode.Append);
+			FileStream vFStream = new FileStream(vFilename, FileMode.Create);
 			XmlTextWriter vXtw = new XmlTextWriter(vFStream, Encoding.Unicode);
             vDataTable.WriteXml(vXtw, XmlWriteMode.IgnoreSchema,false);
 			vXtw.Close();

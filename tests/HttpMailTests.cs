@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -58,7 +59,7 @@ public class HttpMailTests
             Assert.Equal("开奖 2026001", new ClsHttpWebGet().OpenHttp_Get_Sync("http://127.0.0.1:8197/utf-8", null, e => { }));
             // The async path reads GB2312.
             Assert.Equal("body:开奖 2026001", Callback((b, e) => new ClsHttpWebGet().OpenHttp_Get_Async("http://127.0.0.1:8197/gb2312", b, e)));
-            Assert.Equal("body:收到 period=2026001", Callback((b, e) => new ClsHttpWebGet().OpenHttp_Post_Async("http://127.0.0.1:8197/", b, "period=2026001", e)));
+            Assert.Equal("body:收到 期号=2026001", Callback((b, e) => new ClsHttpWebGet().OpenHttp_Post_Async("http://127.0.0.1:8197/", b, "期号=2026001", e)));
         }
         finally
         {
@@ -68,6 +69,8 @@ public class HttpMailTests
         Assert.Equal("", new ClsHttpWebGet().OpenHttp_Get_Sync("http://127.0.0.1:8197/utf-8", null, e => vError = e));
         Assert.NotNull(vError);
         Assert.StartsWith("error:", Callback((b, e) => new ClsHttpWebGet().OpenHttp_Get_Async("http://127.0.0.1:8197/gb2312", b, e)));
+        // No error callback given: the failure gives the empty text alone.
+        Assert.Equal("", new ClsHttpWebGet().OpenHttp_Get_Sync("http://127.0.0.1:8197/utf-8", null, null));
     }
 
     /// <summary>An SMTP listener on 127.0.0.1:2525 that keeps each message it is given.</summary>
@@ -163,6 +166,16 @@ public class HttpMailTests
         finally
         {
             vListener.Stop();
+        }
+
+        // An async send from a page that fails (no SMTP server on the site's port, 25) is written
+        // to the site's error log.
+        using (TestSite vSite = new TestSite("mail", 8190, "", "TimerThreadingExecuteTask=0"))
+        {
+            File.WriteAllText(Path.Combine(vSite.Dir, "SendMail.aspx"), "<%@ Page Language=\"C#\" %><%= new ClsSendMails().SendMails(\"site@example.com\", \"member@example.com\", \"127.0.0.1\", \"u\", \"p\", \"x\", \"x\", \"1\") %>");
+            Assert.Equal("True", new WebClient().DownloadString(vSite.Url + "SendMail.aspx"));
+            Func<string> vErrorLog = () => string.Concat(Directory.GetFiles(Path.Combine(vSite.Dir, "App_Data"), "ErrorLog*").Select(File.ReadAllText));
+            Assert.Contains("Error:SendMails-", TestSupport.WaitFor(vErrorLog, "Error:SendMails-", 20));
         }
     }
 }

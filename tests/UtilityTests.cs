@@ -38,6 +38,10 @@ public class UtilityTests
         Assert.Equal("2026001", vRead.GetXmlNodeValue(vXml, "period"));
         Assert.Equal("", vRead.GetXmlNodeValue(vXml, "missing"));
         Assert.Throws<Exception>(() => vRead.GetXmlNodeValue("<root><period>", "period"));
+        // After an empty first child, beside a comment, under a later child; the case kept.
+        Assert.Equal("2026001", vRead.GetXmlNodeValue("<root><head/><period>2026001</period></root>", "period"));
+        Assert.Equal("2026001", vRead.GetXmlNodeValue("<root><!-- draw --><period>2026001</period></root>", "period"));
+        Assert.Equal("Demo", vRead.GetXmlNodeValue("<root><head><x/></head><co><name>Demo</name></co></root>", "name"));
     }
 
     [Fact]
@@ -54,6 +58,8 @@ public class UtilityTests
         vWrite.ExportDTToXml(vDataSet, Path.Combine(vDir, "plain.xml"));
         vWrite.ExportDTToXml(vDataSet, Path.Combine(vDir, "schema.xml"), false);
         vWrite.ExportDTToXml(vTable, Path.Combine(vDir, "table.xml"));
+        // Exported again to the same file: it holds the table once.
+        vWrite.ExportDTToXml(vTable, Path.Combine(vDir, "table.xml"));
 
         DataSet vRead = new DataSet();
         vRead.ReadXml(Path.Combine(vDir, "plain.xml"));
@@ -66,6 +72,7 @@ public class UtilityTests
         vRead = new DataSet();
         vRead.ReadXml(Path.Combine(vDir, "table.xml"));
         Assert.Equal("2026001", vRead.Tables["Draw"].Rows[0]["Period"]);
+        Assert.Single(vRead.Tables["Draw"].Rows);
     }
 
     [Fact]
