@@ -206,7 +206,11 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
             else
             {
                 //合并数据库文件
-                MergeFileFromXml(vPathFileNameDatabase, tDtTDataFileContent);
+                if (!MergeFileFromXml(vPathFileNameDatabase, tDtTDataFileContent))
+                {
+                    SystemLog.EventLogAdd(vPathDatabase, vTimeZone, "获取外网同步更新数据库失败!" + tClsGetNow.GetUseingTimeMs().ToString());
+                    return false;
+                }
                 SystemLog.EventLogAdd(vPathDatabase, vTimeZone, "获取外网同步更新数据库完成!" + tClsGetNow.GetUseingTimeMs().ToString());
             }
 
@@ -281,6 +285,7 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
         }
         catch (System.Exception eE)
         {
+            SystemLog.EventLogAdd(Application["MyDataPath"].ToString(), Application["TimeZone"].ToString(), "Error:XmlDatabaseDownload-" + eE.Message.ToString());
             return null;
         }
     }
@@ -359,11 +364,11 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
                 case 0:
                     SystemLog.EventLogAdd(mPathDatabase, mTimeZone, "远程连接测试错误!" + tClsGetNow.GetUseingTimeMs().ToString());
                     tWebXmlDataUpdate.Dispose();
-                    return true;
+                    return false;
                 case 2:
                     SystemLog.EventLogAdd(mPathDatabase, mTimeZone, "远程连接测试失败!" + tClsGetNow.GetUseingTimeMs().ToString());
                     tWebXmlDataUpdate.Dispose();
-                    return true;
+                    return false;
                 case 1:
                 default:
                     string[] tDataFileContentCol = new string[tDtTDataFileContent.Columns.Count];
@@ -418,7 +423,7 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
                     tWebXmlDataUpdate.Dispose();
                     tDs.Clear();
                     tDs.Dispose();
-                    return true;
+                    return tIsRight;
             }
         }
         catch (System.Exception eE)
@@ -519,7 +524,11 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
                 ClsXmlWrite tClsXmlwrite = new ClsXmlWrite();
                 tClsXmlwrite.ExportDTToXml(tDs, tDbPathFileName, true);
                 //写数据库文件
-                MergeFileFromXml(vPathFileNameDatabase, tDtTDataFileContent);
+                if (!MergeFileFromXml(vPathFileNameDatabase, tDtTDataFileContent))
+                {
+                    SystemLog.EventLogAdd(vPathDatabase, vTimeZone, "外网下载更新数据库失败" + tClsGetNow.GetUseingTimeMs());
+                    return false;
+                }
                 tSys = tClsGetNow.GetUseingTimeMs();
                 SystemLog.EventLogAdd(vPathDatabase, vTimeZone, "外网下载更新数据库完成" + tSys);
             }
@@ -1007,6 +1016,7 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
         }
         catch (System.Exception eE)
 		{
+			SystemLog.EventLogAdd(mPathDatabase, mTimeZone, "Error XmlSave:" + eE.Message.ToString());
 			return false;
 		}
     }

@@ -77,7 +77,7 @@ public class SyncTests : IClassFixture<SyncFixture>
             Assert.Equal("2", mSites.B.Call("ConnectionTest"));
             byte[] vOutside = File.ReadAllBytes(mSites.B.DataFile);
             Change(mSites.A, "UPDATE SystemUsers SET xynd = 777");
-            Assert.Equal("true", mSites.A.Call("XmlDatabaseSend_Test"));
+            Assert.Equal("false", mSites.A.Call("XmlDatabaseSend_Test"));
             Assert.Contains("远程连接测试失败!", mSites.A.EventLog());
             Assert.Equal(vOutside, File.ReadAllBytes(mSites.B.DataFile));
         }
@@ -85,23 +85,53 @@ public class SyncTests : IClassFixture<SyncFixture>
         {
             AllowGet(mSites.B, 1);
         }
+
+        // The outside's data file missing: its merge fails, and so does the send.
+        File.Move(mSites.B.DataFile, mSites.B.DataFile + ".away");
+        try
+        {
+            Change(mSites.A, "UPDATE SystemUsers SET xynd = 778");
+            Assert.Equal("false", mSites.A.Call("XmlDatabaseSend_Test"));
+            Assert.Contains("获取外网同步更新数据库失败!", mSites.B.EventLog());
+        }
+        finally
+        {
+            File.Move(mSites.B.DataFile + ".away", mSites.B.DataFile);
+        }
+        // The chunks count as sent: the next change brings the outside up to date.
+        Change(mSites.A, "UPDATE SystemUsers SET xynd = 779");
+        Assert.Equal("true", mSites.A.Call("XmlDatabaseSend_Test"));
+        Assert.Equal(File.ReadAllBytes(mSites.A.DataFile), File.ReadAllBytes(mSites.B.DataFile));
+    }
+
+    /// <summary>A new folder for this side of a pull, with the chunk records that ship with the site.</summary>
+    private static string PullDir(string vName)
+    {
+        string vDir = Path.Combine(TestSupport.Temp, vName);
+        if (Directory.Exists(vDir))
+        {
+            Directory.Delete(vDir, true);
+        }
+        Directory.CreateDirectory(vDir);
+        File.Copy(Path.Combine(TestSupport.Root, "src/App_Data/WebDatabase.xml.conifg"), Path.Combine(vDir, "WebDatabase.xml.conifg"));
+        return vDir;
     }
 
     [Fact]
     public void Pull_FetchesTheOutsideFileChunkByChunk_AndMergesIt()
     {
         // This side stands for a site whose data file is the schema's alone; the outside is A.
-        string vDir = Path.Combine(TestSupport.Temp, "pull");
+        string vDir = PullDir("pull");
         string vFile = Path.Combine(vDir, "Data.mdb");
-        if (Directory.Exists(vDir))
-        {
-            Directory.Delete(vDir, true);
-        }
         TestSupport.NewDatabaseAt(vFile, "");
-        File.Copy(Path.Combine(TestSupport.Root, "src/App_Data/WebDatabase.xml.conifg"), Path.Combine(vDir, "WebDatabase.xml.conifg"));
 
         Assert.True(new WebXmlDataUpdate().XmlDatabaseGet(vFile, vDir, "+8"));
         Assert.Equal(File.ReadAllBytes(mSites.A.DataFile), File.ReadAllBytes(vFile));
         Assert.Contains("外网下载更新数据库完成", File.ReadAllText(Directory.GetFiles(vDir, "EventLog*")[0]));
+
+        // This side's data file missing: the merge fails, and the pull says so.
+        vDir = PullDir("pull-absent");
+        Assert.False(new WebXmlDataUpdate().XmlDatabaseGet(Path.Combine(vDir, "Data.mdb"), vDir, "+8"));
+        Assert.Contains("外网下载更新数据库失败", File.ReadAllText(Directory.GetFiles(vDir, "EventLog*")[0]));
     }
 }
