@@ -81,7 +81,6 @@ public class Global : System.Web.HttpApplication
         Application["UserLogoutUrl"] = "../app/logout.aspx";
 
 
-        string string_filepath = System.Web.HttpRuntime.AppDomainAppPath + "sample.txt";
         Application["MyFilePath"] = System.Web.HttpRuntime.AppDomainAppPath;
 
         string MyDataFilePath = vNameValueCollection["DataFile"];
@@ -226,9 +225,7 @@ public class Global : System.Web.HttpApplication
                     mTimerSplitLong_DataUpdate = 0;
 
                     Thread vThread = new Thread(new ParameterizedThreadStart(ThreadProcDataUpdate));
-                    Object vObject = mString;
-
-                    vThread.Start(vObject);
+                    vThread.Start(mString);
                     ++mTimerSplitLong_DataUpdate;
                 }
                 else if (mTimerSplitLong_DataUpdate == mTimerSplitLong_DataUpdate_c)
@@ -262,19 +259,19 @@ public class Global : System.Web.HttpApplication
                 string SysTm3DP3 = Application["SysTm3DP3"].ToString();
                 // SysTm3DP3 needs at least three characters; each position switches Tm, D3 or P3 on
                 // for all tables, and the table's own flag must also be "1".
-                for (int SivPos = 0; SivPos < mCoNoInfo.GetLength(0); SivPos++)
+                for (int i = 0; i < mCoNoInfo.GetLength(0); i++)
                 {
-                    if (SysTm3DP3.Substring(0, 1) == "1" && mCoNoInfo[SivPos, 1] == "1")
+                    if (SysTm3DP3.Substring(0, 1) == "1" && mCoNoInfo[i, 1] == "1")
                     {
-                        vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "Tm", mCoNoInfo[SivPos, 1]);
+                        vSystemItemClass.GetWinPlay(mCoNoInfo[i, 0], "Tm", mCoNoInfo[i, 1]);
                     }
-                    if (SysTm3DP3.Substring(1, 1) == "1" && mCoNoInfo[SivPos, 2] == "1")
+                    if (SysTm3DP3.Substring(1, 1) == "1" && mCoNoInfo[i, 2] == "1")
                     {
-                        vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "D3", mCoNoInfo[SivPos, 2]);
+                        vSystemItemClass.GetWinPlay(mCoNoInfo[i, 0], "D3", mCoNoInfo[i, 2]);
                     }
-                    if (SysTm3DP3.Substring(2, 1) == "1" && mCoNoInfo[SivPos, 3] == "1")
+                    if (SysTm3DP3.Substring(2, 1) == "1" && mCoNoInfo[i, 3] == "1")
                     {
-                        vSystemItemClass.GetWinPlay(mCoNoInfo[SivPos, 0], "P3", mCoNoInfo[SivPos, 3]);
+                        vSystemItemClass.GetWinPlay(mCoNoInfo[i, 0], "P3", mCoNoInfo[i, 3]);
                     }
                 }
             }
