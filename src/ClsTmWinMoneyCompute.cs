@@ -912,8 +912,8 @@ public class ClsTmWinMoneyCompute
                 {
                     // Each element of the result is compared exactly, so "7" does not match "07".
                     // Bet numbers must use the same format as the draw columns.
-                    int mstring1 = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
-                    if (mstring1 != -1)
+                    int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
+                    if (mIndex != -1)
                     {
                         mlTmWin = false;
                         break;
@@ -971,19 +971,19 @@ public class ClsTmWinMoneyCompute
             string muserbz = mIDataRow["tmnoValue"].ToString();
             string[] muserlen = muserbz.Split(';');
             bool mlTmWin = false;
-            int mTm2im = 0;
+            int mHitCount = 0;
             for (int i2 = 0; i2 < muserlen.Length; i2++)
             {
                 if (muserlen[i2].Trim() != "")
                 {
-                    int mstring1 = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
-                    if (mstring1 != -1)
+                    int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
+                    if (mIndex != -1)
                     {
-                        mTm2im++;
+                        mHitCount++;
                     }
                 }
             }
-            if (mTm2im >= 2)
+            if (mHitCount >= 2)
             {
                 mlTmWin = true;
             }
@@ -1044,8 +1044,8 @@ public class ClsTmWinMoneyCompute
                 {
                     // A plain substring test on the whole result, not a test on each element, so
                     // "1" matches inside "21".
-                    int mstring1 = (mlTmAwardJsgs.IndexOf(muserlen[i2].Trim()));
-                    if (mstring1 == -1)
+                    int mIndex = (mlTmAwardJsgs.IndexOf(muserlen[i2].Trim()));
+                    if (mIndex == -1)
                     {
                         mlTmWin = false;
                         break;
@@ -1105,8 +1105,8 @@ public class ClsTmWinMoneyCompute
             {
                 if (muserlen[i2].Trim() != "")
                 {
-                    int mstring1 = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
-                    if (mstring1 == -1)
+                    int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
+                    if (mIndex == -1)
                     {
                         mlTmWin = false;
                         break;
@@ -1168,8 +1168,8 @@ public class ClsTmWinMoneyCompute
             {
                 if (muserlen[i2].Trim() != "")
                 {
-                    int mstring1 = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
-                    if (mstring1 == -1)
+                    int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
+                    if (mIndex == -1)
                     {
                         mlTmWin = false;
                         break;
@@ -1221,8 +1221,8 @@ public class ClsTmWinMoneyCompute
             string mlTmAwardJsgs = "";
             mlTmAwardJsgs = mIDataRow[mIDataRow["TmAwardJsgs"].ToString()].ToString();
             bool mlTmWin = true;
-            int mstring1 = (new System.Collections.ArrayList(mlTmAwardJsgs.Split('#'))).IndexOf(mIDataRow["tmnoValue"].ToString());
-            if (mstring1 == -1)
+            int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split('#'))).IndexOf(mIDataRow["tmnoValue"].ToString());
+            if (mIndex == -1)
             {
                 mlTmWin = false;
 
@@ -1343,8 +1343,8 @@ public class ClsTmWinMoneyCompute
             string tmwin = mIDataRow["tmnoValue"].ToString();
             bool mlTmWin = false;
 
-            int mstring1 = (new System.Collections.ArrayList(tmwin.Split(';'))).IndexOf(mlTmAwardJsgs.Trim());
-            if (mstring1 != -1)
+            int mIndex = (new System.Collections.ArrayList(tmwin.Split(';'))).IndexOf(mlTmAwardJsgs.Trim());
+            if (mIndex != -1)
             {
                 mlTmWin = true;
             }
@@ -1514,8 +1514,6 @@ public class ClsTmWinMoneyCompute
             string muserbz = mIDataRow["tmnoValue"].ToString();//下注内容
             string[] muserlen = muserbz.Split(';');
             bool mlTmWin = true;
-            string etmAwardIgs = mlTmAwardJsgs;
-
             if ("N" == mIDataRow["tmtypeValue"].ToString())//反
             {
                 mlTmWin = true;
@@ -1523,8 +1521,8 @@ public class ClsTmWinMoneyCompute
                 {
                     if (muserlen[i2].Trim() != "")
                     {
-                        int mstring1 = (new System.Collections.ArrayList(etmAwardIgs.Split(';'))).IndexOf(muserlen[i2].Trim());
-                        if (mstring1 != -1)
+                        int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
+                        if (mIndex != -1)
                         {
                             mlTmWin = false;
                             break;
@@ -1539,8 +1537,8 @@ public class ClsTmWinMoneyCompute
                 {
                     if (muserlen[i2].Trim() != "")
                     {
-                        int mstring1 = (new System.Collections.ArrayList(etmAwardIgs.Split(';'))).IndexOf(muserlen[i2].Trim());
-                        if (mstring1 == -1)//有一个不中则不中
+                        int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
+                        if (mIndex == -1)//有一个不中则不中
                         {
                             mlTmWin = false;
                             break;
@@ -1599,14 +1597,12 @@ public class ClsTmWinMoneyCompute
             string muserbz = mIDataRow["tmnoValue"].ToString();//下注内容
             string[] muserlen = muserbz.Split(';');
             bool mlTmWin = true;
-            string etmAwardIgs = mlTmAwardJsgs;
-
             for (int i2 = 0; i2 < muserlen.Length; i2++)//用户码1  and 用户码 2 in 特别码 return true
             {
                 if (muserlen[i2].Trim() != "")
                 {
-                    int mstring1 = (new System.Collections.ArrayList(etmAwardIgs.Split(';'))).IndexOf(muserlen[i2].Trim());
-                    if (mstring1 == -1)//有一个不中则不中
+                    int mIndex = (new System.Collections.ArrayList(mlTmAwardJsgs.Split(';'))).IndexOf(muserlen[i2].Trim());
+                    if (mIndex == -1)//有一个不中则不中
                     {
                         mlTmWin = false;
                         break;
