@@ -111,7 +111,7 @@ public class SystemItemClsChipManage
         vCommand.Parameters.Add(new OleDbParameter(vName, OleDbType.VarChar));
         // A null value is stored as an empty string, so these columns never receive a null from
         // this helper.
-        vCommand.Parameters[vName].Value = (object)vValue ?? "";
+        vCommand.Parameters[vName].Value = vValue ?? "";
     }
 
     /// <summary>
@@ -164,7 +164,7 @@ public class SystemItemClsChipManage
                 AddParameter(myOleDbCommand, "@TmNoValue", vTmTypeValue);
                 //下注號碼訊息以參數傳入
                 myOleDbCommand.Parameters.Add(new OleDbParameter("@tmnoMemo", OleDbType.VarChar));
-                myOleDbCommand.Parameters["@tmnoMemo"].Value = (object)vtmnoMemo ?? "";
+                myOleDbCommand.Parameters["@tmnoMemo"].Value = vtmnoMemo ?? "";
                 AddParameter(myOleDbCommand, "@tmje", vTmje);
                 AddParameter(myOleDbCommand, "@TmTypePl", vTmTypePl);
                 AddParameter(myOleDbCommand, "@TmTypePla", vTmTypePla);
