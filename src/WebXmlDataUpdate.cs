@@ -565,13 +565,13 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
 
         //固定文件path
         //主文件
-        FileStream f2 = null;
+        FileStream tFs = null;
         try
         {
-            f2 = new FileStream(tPathFileName, FileMode.Open, FileAccess.Write, FileShare.ReadWrite);
-            long tFileSize = f2.Length;
+            tFs = new FileStream(tPathFileName, FileMode.Open, FileAccess.Write, FileShare.ReadWrite);
+            long tFileSize = tFs.Length;
 
-            if (f2.CanWrite)
+            if (tFs.CanWrite)
             {
                 int tRead = 0;
                 for (int i = 0; i < tDtTDataFileContent.Rows.Count; i++)
@@ -588,46 +588,46 @@ public class WebXmlDataUpdate : System.Web.Services.WebService
                         tTempValue = tTDataFileContentRow["Content"].ToString();
                         tByteRead = Convert.FromBase64String(tTempValue);
                         //写入数据文件,出现异常,表示数据的真确性错误
-                        if (f2.Length < tFileSize + tByteRead.Length)
+                        if (tFs.Length < tFileSize + tByteRead.Length)
                         {
-                            f2.SetLength(tFileSize);
+                            tFs.SetLength(tFileSize);
                         }
 
-                        f2.Position = tFileSize;
-                        f2.Write(tByteRead, 0, tByteRead.Length);
+                        tFs.Position = tFileSize;
+                        tFs.Write(tByteRead, 0, tByteRead.Length);
 
                         tStreamPointer += tByteRead.Length;
                     }
                 }
                 //调整为实际指针长度
-                f2.SetLength(tStreamPointer);
+                tFs.SetLength(tStreamPointer);
             }
 
-            f2.Flush();
-            f2.Close();
-            f2.Dispose();
+            tFs.Flush();
+            tFs.Close();
+            tFs.Dispose();
         }
         catch (IOException objIOException)
         {
-            if (f2 != null)
+            if (tFs != null)
             {
-                f2.Close();
+                tFs.Close();
             }
             return false;
         }
         catch (System.Exception eE)
         {
-            if (f2 != null)
+            if (tFs != null)
             {
-                f2.Close();
+                tFs.Close();
             }
             return false;
         }
         finally
         {
-            if (f2 != null)
+            if (tFs != null)
             {
-                f2.Close();
+                tFs.Close();
             }
         }
         return true;
