@@ -66,14 +66,14 @@ public class ClsGetNow
     public static DateTime GetNowTimeZone(string vTimeZone)
     {
         // Whole hours only, such as "+8" or "-5"; a value like "5.5" throws FormatException.
-        int vWinBaseType = System.Int32.Parse(vTimeZone);
+        int vHours = System.Int32.Parse(vTimeZone);
 
-        System.TimeSpan vSpan = new TimeSpan(vWinBaseType, 0, 0);
+        System.TimeSpan vSpan = new TimeSpan(vHours, 0, 0);
 
-        DateTime mNowTimeZone;
-        mNowTimeZone = DateTime.UtcNow.Add(vSpan);
+        DateTime vNowTimeZone;
+        vNowTimeZone = DateTime.UtcNow.Add(vSpan);
 
-        return mNowTimeZone;
+        return vNowTimeZone;
     }
 
     /// <summary>
@@ -83,24 +83,24 @@ public class ClsGetNow
     /// <returns></returns>
     public static long GetTimeTicksHex(string vTimeZone)
     {
-        DateTime mNowTimeZone;
-        mNowTimeZone = GetNowTimeZone(vTimeZone);
+        DateTime vNowTimeZone;
+        vNowTimeZone = GetNowTimeZone(vTimeZone);
 
         // Time of day only, so the value restarts at zero each midnight of the zone.
-        return mNowTimeZone.TimeOfDay.Ticks;
+        return vNowTimeZone.TimeOfDay.Ticks;
     }
 
     public static long GetNowTimeTicksHex(string vTimeZone)
     {
-        DateTime mNowTimeZone;
-        mNowTimeZone = GetNowTimeZone(vTimeZone);
+        DateTime vNowTimeZone;
+        vNowTimeZone = GetNowTimeZone(vTimeZone);
 
-        DateTime mYear2000Time;
+        DateTime vYear2000Time;
         // Throws ArgumentOutOfRangeException when the year is 2000 or earlier, since the result
         // would fall below year 1.
-        mYear2000Time = mNowTimeZone.AddYears(-2000);
+        vYear2000Time = vNowTimeZone.AddYears(-2000);
 
-        return mYear2000Time.Ticks;
+        return vYear2000Time.Ticks;
     }
 
     /// <summary>
