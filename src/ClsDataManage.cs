@@ -175,13 +175,11 @@ public class ClsDataManage
     {
         try
         {
-            string vSqlStr = vMySqlStr;
-
             OleDbDataAdapter vDA = new OleDbDataAdapter();
 
             vDA.SelectCommand = new OleDbCommand();
             vDA.SelectCommand.Connection = myConnection;
-            vDA.SelectCommand.CommandText = vSqlStr;
+            vDA.SelectCommand.CommandText = vMySqlStr;
             DataSet vDS = new DataSet();
             vDataTable = vDS.Tables.Add();
             vDA.Fill(vDataTable);
@@ -204,13 +202,11 @@ public class ClsDataManage
     {
         try
         {
-            string vSqlStr = vMySqlStr;
-
             OleDbDataAdapter vDA = new OleDbDataAdapter();
 
             vDA.SelectCommand = new OleDbCommand();
             vDA.SelectCommand.Connection = myConnection;
-            vDA.SelectCommand.CommandText = vSqlStr;
+            vDA.SelectCommand.CommandText = vMySqlStr;
             vDA.Fill(vDataTable);
 
         }
@@ -228,14 +224,11 @@ public class ClsDataManage
     /// <param name="vMySqlStr">SQL命令</param>
     public void GetDataSet(out DataSet vDSnews, string vMySqlStr)
     {
-        string vSqlStr = vMySqlStr;
-
-        
         OleDbDataAdapter vDA = new OleDbDataAdapter();
 
         vDA.SelectCommand = new OleDbCommand();
         vDA.SelectCommand.Connection = myConnection;
-        vDA.SelectCommand.CommandText = vSqlStr;
+        vDA.SelectCommand.CommandText = vMySqlStr;
         vDA.SelectCommand.Transaction = mMyTrans;
         DataSet vDS = new DataSet();
         vDA.Fill(vDS);
@@ -274,13 +267,11 @@ public class ClsDataManage
     /// <param name="vTableName"></param>
     public void GetDataSet(System.Web.UI.Page vPage, out DataSet vDSnews, string vMySqlStr, string vTableName)
     {
-        string vSqlStr = vMySqlStr;
-
         OleDbDataAdapter vDA = new OleDbDataAdapter();
 
         vDA.SelectCommand = new OleDbCommand();
         vDA.SelectCommand.Connection = myConnection;
-        vDA.SelectCommand.CommandText = vSqlStr;
+        vDA.SelectCommand.CommandText = vMySqlStr;
         DataSet vDS = new DataSet();
         vDA.Fill(vDS, vTableName);
         vDA.Dispose();
@@ -329,12 +320,11 @@ public class ClsDataManage
     {
         int vrstart = (int)vRecordStartId;
         int vrend = (int)vRecordEndId;
-        string vSqlStr = vMySqlStr;
         OleDbDataAdapter vDA = new OleDbDataAdapter();
 
         vDA.SelectCommand = new OleDbCommand();
         vDA.SelectCommand.Connection =myConnection;
-        vDA.SelectCommand.CommandText = vSqlStr;
+        vDA.SelectCommand.CommandText = vMySqlStr;
         DataSet vDS = new DataSet();
         vDA.Fill(vDS, vrstart, vrend, "temp");
         vDA.Dispose();
