@@ -21,14 +21,12 @@ public class ClsAccessManage
         // Any exception from the delete, JRO or COM is swallowed here and reported only as false.
         try
         {
-            string dest = "";
-            dest = DestFile;
             //若來源檔案已經有暫存檔存在則刪除
-            if (System.IO.File.Exists(dest) == true)
+            if (System.IO.File.Exists(DestFile) == true)
             {
                 // A leftover destination file is removed first, because CompactDatabase does not
                 // overwrite an existing target.
-                System.IO.File.Delete(dest);
+                System.IO.File.Delete(DestFile);
             }
             //建立壓縮檔案
             JRO.JetEngineClass objEng = new JRO.JetEngineClass();
@@ -36,7 +34,7 @@ public class ClsAccessManage
 
             // Success is judged only by the destination file existing after the call, not by any
             // value from JRO.
-            if (System.IO.File.Exists(dest) == true)
+            if (System.IO.File.Exists(DestFile) == true)
             {
                 return true;
             }
@@ -64,16 +62,14 @@ public class ClsAccessManage
         // Any exception, such as a locked file or denied access, becomes false.
         try
         {
-            string dest = "";
-            dest = DestFile;
             //若來源檔案已經有暫存檔存在則刪除
-            if (System.IO.File.Exists(dest) == true)
+            if (System.IO.File.Exists(DestFile) == true)
             {
-                System.IO.File.Delete(dest);
+                System.IO.File.Delete(DestFile);
             }
             // A path that never existed ends up here too and returns true, so true means "absent
             // afterwards", not "was deleted".
-            if (System.IO.File.Exists(dest) == true)
+            if (System.IO.File.Exists(DestFile) == true)
             {
                 return false;
             }

@@ -35,15 +35,14 @@ public class ClsSendMails
             MailMessage mail = new MailMessage();
             mail.Subject = vEMailTile;
             mail.SubjectEncoding = System.Text.Encoding.UTF8;
-            string body = vEMailContent; 
             // The body goes only into an HTML alternate view, with a null encoding, so Body stays
             // empty and BodyEncoding does not apply to this view.
-            mail.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(body, null, "text/html"));
+            mail.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(vEMailContent, null, "text/html"));
             mail.BodyEncoding = System.Text.Encoding.UTF8;
             mail.IsBodyHtml = true;
             mail.From = new MailAddress(strFrom);
-            MailAddress Men = new MailAddress(strTo);
-            mail.To.Add(Men);
+            MailAddress ToAddress = new MailAddress(strTo);
+            mail.To.Add(ToAddress);
             SmtpClient sender = new SmtpClient();
             sender.Host = strHost;
             NetworkCredential user1 = new NetworkCredential();

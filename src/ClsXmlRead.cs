@@ -45,8 +45,7 @@ public class ClsXmlRead
     private string GetNodeValue(System.Xml.XmlNodeList vNodeList, string vNodeName)
     {
         string vTmp = "";
-        System.Xml.XmlNodeList xnl = vNodeList;
-        if (xnl.Count == 0)
+        if (vNodeList.Count == 0)
         {
             return "";
         }
