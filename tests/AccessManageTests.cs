@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>The data file: compact through JRO (JOBS.md 30).</summary>
+/// <summary>The data file: compact through JRO.</summary>
 public class AccessManageTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Xunit;
 
-/// <summary>Bet rows, checks, placing, deleting and the limits shown (JOBS.md 15, 19, 21 to 23).</summary>
+/// <summary>Bet rows, checks, placing, deleting and the limits shown.</summary>
 public class BetTests
 {
     private static string Rows(ClsDataManage vDataManage, string vTable)

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Company texts, the maintenance window and online users (JOBS.md 12 to 14).</summary>
+/// <summary>Company texts, the maintenance window and online users.</summary>
 public class CompanyTests
 {
     [Fact]

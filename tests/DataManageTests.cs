@@ -5,7 +5,7 @@ using System.Linq;
 using Xunit;
 using OleDb = backend::System.Data.OleDb;
 
-/// <summary>ClsDataManage's data access through the OleDb stand-in, on Jet's SQL (JOBS.md 11).</summary>
+/// <summary>ClsDataManage's data access through the OleDb stand-in, on Jet's SQL.</summary>
 public class DataManageTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using System.Net;
 using Xunit;
 
-/// <summary>ClsHtmlRead on the result pages' layouts (JOBS.md 27).</summary>
+/// <summary>ClsHtmlRead on the result pages' layouts.</summary>
 public class HtmlReadTests
 {
     [Fact]

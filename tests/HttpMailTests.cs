@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
-/// <summary>ClsHttpWebGet and ClsSendMails against the tests' own loopback listeners (JOBS.md 28, 29).</summary>
+/// <summary>ClsHttpWebGet and ClsSendMails against the tests' own loopback listeners.</summary>
 public class HttpMailTests
 {
     /// <summary>Answers each request: GET /gb2312 and /utf-8 with Chinese text in that encoding, POST with what it got.</summary>

@@ -2,7 +2,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Xunit;
 
-/// <summary>Odds setup, odds and limit cells, odds shown (JOBS.md 16, 17, 20).</summary>
+/// <summary>Odds setup, odds and limit cells, odds shown.</summary>
 public class OddsTests
 {
     private static string Odds(ClsDataManage vDataManage, string vTable, string vCaption)

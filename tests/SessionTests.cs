@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Session values, supplement settings and the betting state (JOBS.md 18, 24, 25).</summary>
+/// <summary>Session values, supplement settings and the betting state.</summary>
 public class SessionTests
 {
     [Fact]

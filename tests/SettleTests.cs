@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Settling a period with ClsTmWinMoneyCompute (JOBS.md 26).</summary>
+/// <summary>Settling a period with ClsTmWinMoneyCompute.</summary>
 public class SettleTests
 {
     private const string TmDraw = "TmZma = '01', TmZmb = '02', TmZmc = '13', TmZmd = '25', TmZme = '30', TmZmf = '44', TmZm = '12'";

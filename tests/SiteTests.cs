@@ -28,7 +28,7 @@ public sealed class SiteFixture : IDisposable
     }
 }
 
-/// <summary>The start, the companies read, and the timer's automatic draw and push (JOBS.md 1 to 3).</summary>
+/// <summary>The start, the companies read, and the timer's automatic draw and push.</summary>
 public class SiteTests : IClassFixture<SiteFixture>
 {
     private readonly TestSite mSite;
@@ -73,7 +73,7 @@ public class SiteTests : IClassFixture<SiteFixture>
     }
 }
 
-/// <summary>The end of the application (JOBS.md 4).</summary>
+/// <summary>The end of the application.</summary>
 public class EndTests
 {
     [Fact]
@@ -101,7 +101,7 @@ public class EndTests
     }
 }
 
-/// <summary>Setting one key of the site's Web.config from a page (JOBS.md 34).</summary>
+/// <summary>Setting one key of the site's Web.config from a page.</summary>
 public class SettingsTests
 {
     [Fact]

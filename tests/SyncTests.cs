@@ -22,7 +22,7 @@ public sealed class SyncFixture : IDisposable
     }
 }
 
-/// <summary>Sync with the outside instance (JOBS.md 5 to 10).</summary>
+/// <summary>Sync with the outside instance.</summary>
 public class SyncTests : IClassFixture<SyncFixture>
 {
     private readonly SyncFixture mSites;

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
-/// <summary>Files, XML, logs and time (JOBS.md 30 to 33).</summary>
+/// <summary>Files, XML, logs and time.</summary>
 public class UtilityTests
 {
     private static string NewDir(string vName)
